@@ -4,7 +4,7 @@
 #   /: (003's "<drive of current dir>:\wingid"), /windows (shell execute strips the drive);
 # - the host's data, reset on each run: each part's shipped wingid tree and the sample host
 #   data below;
-# - the Task Scheduler stand-in at /c/windows/system32/schtasks.exe;
+# - the stand-ins: /c/windows/system32/schtasks.exe (Task Scheduler), /c/wingid/ConfigClients.exe;
 # - with --install, the built programs (bin/Debug/net48 of each part) in /c/wingid/Net6.0/Programs.
 set -e
 repo=$(cd "$(dirname "$0")/.." && pwd)
@@ -21,6 +21,23 @@ for part in "$repo"/0*/wingid; do
   cp -r "$part" $C/
 done
 install -m 755 "$repo/stubs/schtasks.sh" $C/windows/system32/schtasks.exe
+install -m 755 "$repo/stubs/ConfigClients.sh" $C/wingid/ConfigClients.exe
+rm -f $C/wingid/ConfigClients.calls $C/wingid/userinfo.ini
+: > $C/wingid/licence.dat
+
+# A practitioner's gid\userN\param: 40-byte records padded with spaces; record 14 the number of
+# practitioners, 30 the name, 3 the GiD tier and 4 the agenda tier (Int32, 1400..1600).
+param() {
+  local file=$C/gid/user$1/param
+  mkdir -p $C/gid/user$1
+  head -c 12000 /dev/zero | tr '\0' ' ' > $file
+  printf '%-40s' "$2" | dd of=$file bs=40 seek=14 conv=notrunc status=none
+  printf '%-40s' "$3" | dd of=$file bs=40 seek=30 conv=notrunc status=none
+  printf "$4" | dd of=$file bs=40 seek=3 conv=notrunc status=none
+  printf "$5" | dd of=$file bs=40 seek=4 conv=notrunc status=none
+}
+param 1 2 "Martin Dupont" '\xdc\x05\0\0' '\xdc\x05\0\0'
+param 2 2 "Claire Petit" '\xdc\x05\0\0' '\xdc\x05\0\0'
 
 if [ "$1" = "--install" ]; then
   for out in "$repo"/0*/bin/Debug/net48; do

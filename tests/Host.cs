@@ -18,7 +18,15 @@ public static class Host
     string output = Run("bash", $"\"{Repo}/stubs/layout.sh\"", out int rc);
     Assert.True(rc == 0, output);
     Directory.SetCurrentDirectory(C);
+    foreach (string program in new[] { "GalvaVo" })
+    {
+      if (Directory.Exists(Path.GetDirectoryName(Prefs(program)))) Directory.Delete(Path.GetDirectoryName(Prefs(program)), true);
+    }
   }
+
+  // A program's UserPreferences file.
+  public static string Prefs(string program) =>
+    Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), program, "UserPreferences.ini");
 
   // Runs a program as the README's start command does: from /c, with stdin closed.
   public static string Run(string file, string args, out int exitCode)

@@ -82,6 +82,13 @@ namespace GalvaVo
 
         private void InitDefaultLicences()
         {
+            string filepath = $"{_assemblyPath}wingid\\Net6.0\\Datas\\DefaultLicence.json";
+            foreach (DefaultLicence option in JsonConvert.DeserializeObject<List<DefaultLicence>>(File.ReadAllText(filepath)))
+            {
+                _defaultLicence.essentiel.Add(option.essentiel);
+                _defaultLicence.pro.Add(option.pro);
+                _defaultLicence.expert.Add(option.expert);
+            }
         }
 
         private bool LoadSaveInfo()
@@ -678,7 +685,7 @@ namespace GalvaVo
 
                 uint nIdValue = 0;
                 string s;
-                string datName = $"{_assemblyPath}wingid\\Licence.dat";
+                string datName = $"{_assemblyPath}wingid\\licence.dat";
                 string fileName = "c:\\gprofile\\gidconfig.ini";
                 string appName, appName1;
                 string keyName;
@@ -758,9 +765,9 @@ namespace GalvaVo
 
         private void LaunchProcess()
         {
-            string fileName = $"{_assemblyPath}Wingid\\datas\\ConfigClient.ini";
+            string fileName = $"{_assemblyPath}wingid\\datas\\ConfigClient.ini";
             if (_iniFileHandler.IniReadValue("CONFIG_CLIENT", "DoNotLaunch", fileName) == "1") return;
-            string path = $"{_assemblyPath}Wingid\\ConfigClients.exe";
+            string path = $"{_assemblyPath}wingid\\ConfigClients.exe";
             Process proc = new Process();
             proc.StartInfo.FileName = path;
             proc.StartInfo.Arguments = "SEND_SOFTONLY";

@@ -21,13 +21,14 @@ namespace GalvaVo.Models
         /// Holds a licence code as an int, not the LicenceType enum, so unmatched values
         /// deserialize without error.
         /// </summary>
-        public int licencetype_renrevo { get; set; }
+        public int licencetype_gid { get; set; }
         public int licencetype_agenda { get; set; }
         public bool is_licence_same { get; set; }
     }
 
     /// <summary>
-    /// Per-tier counts, one property for each LicenceType member.
+    /// One option's default state, one property for each LicenceType member: 1 included,
+    /// 0 optional, -1 not allowed.
     /// </summary>
     public class DefaultLicence
     {
