@@ -14,9 +14,8 @@ public class IniFile
 
     public string IniReadValue(string section, string key, string path)
     {
-        if (!File.Exists(path)) return "";
         bool inSection = false;
-        foreach (string line in File.ReadAllLines(path, Ansi))
+        foreach (string line in ReadLines(path))
         {
             string s = line.Trim();
             if (s.StartsWith("["))
@@ -37,7 +36,7 @@ public class IniFile
     /// </summary>
     public void IniWriteValue(string section, string key, string value, string path)
     {
-        List<string> lines = File.Exists(path) ? new List<string>(File.ReadAllLines(path, Ansi)) : new List<string>();
+        List<string> lines = ReadLines(path);
         int insertAt = -1;
         bool inSection = false;
         for (int i = 0; i < lines.Count; ++i)
@@ -67,6 +66,20 @@ public class IniFile
         }
         lines.Insert(insertAt, $"{key}={value}");
         File.WriteAllLines(path, lines, Ansi);
+    }
+
+    // A missing file reads as empty. The file is opened rather than looked up, since the lookup
+    // does not map the backslashes of a relative path such as "c:\tmp\agenda.inf" on Mono.
+    private static List<string> ReadLines(string path)
+    {
+        try
+        {
+            return new List<string>(File.ReadAllLines(path, Ansi));
+        }
+        catch (Exception e) when (e is FileNotFoundException || e is DirectoryNotFoundException)
+        {
+            return new List<string>();
+        }
     }
 
     private static bool IsSection(string line, string section)

@@ -4,7 +4,8 @@
 #   /: (003's "<drive of current dir>:\wingid"), /windows (shell execute strips the drive);
 # - the host's data, reset on each run: each part's shipped wingid tree and the sample host
 #   data below;
-# - the stand-ins: /c/windows/system32/schtasks.exe (Task Scheduler), /c/wingid/ConfigClients.exe;
+# - the stand-ins: /c/windows/system32/schtasks.exe (Task Scheduler), /c/wingid/ConfigClients.exe,
+#   /c/wingid/CallGidPatient.exe;
 # - with --install, the built programs (bin/Debug/net48 of each part) in /c/wingid/Net6.0/Programs.
 set -e
 repo=$(cd "$(dirname "$0")/.." && pwd)
@@ -22,7 +23,11 @@ for part in "$repo"/0*/wingid; do
 done
 install -m 755 "$repo/stubs/schtasks.sh" $C/windows/system32/schtasks.exe
 install -m 755 "$repo/stubs/ConfigClients.sh" $C/wingid/ConfigClients.exe
-rm -f $C/wingid/ConfigClients.calls $C/wingid/userinfo.ini
+install -m 755 "$repo/stubs/CallGidPatient.sh" $C/wingid/CallGidPatient.exe
+rm -f $C/wingid/ConfigClients.calls $C/wingid/CallGidPatient.calls $C/wingid/userinfo.ini
+# Each principal search model is also kept, untouched, in AllModels.
+mkdir -p $C/wingid/datas/MODELES/Recherche/AllModels
+find $C/wingid/datas/MODELES/Recherche -mindepth 2 -name '*.json' -not -path '*/AllModels/*' -exec cp {} $C/wingid/datas/MODELES/Recherche/AllModels/ \;
 : > $C/wingid/licence.dat
 
 # A practitioner's gid\userN\param: 40-byte records padded with spaces; record 14 the number of
@@ -36,8 +41,14 @@ param() {
   printf "$4" | dd of=$file bs=40 seek=3 conv=notrunc status=none
   printf "$5" | dd of=$file bs=40 seek=4 conv=notrunc status=none
 }
+# The practitioners' databases are on this machine's PostgreSQL server (stubs/database.sh).
+schema() {
+  echo '{ "databaseConfigInfo": { "hostadr": "127.0.0.1", "portnb": 5432, "name": "gid" } }' > $C/gid/user$1/schemaConfig.json
+}
 param 1 2 "Martin Dupont" '\xdc\x05\0\0' '\xdc\x05\0\0'
 param 2 2 "Claire Petit" '\xdc\x05\0\0' '\xdc\x05\0\0'
+schema 1
+schema 2
 
 if [ "$1" = "--install" ]; then
   for out in "$repo"/0*/bin/Debug/net48; do

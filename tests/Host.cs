@@ -18,7 +18,7 @@ public static class Host
     string output = Run("bash", $"\"{Repo}/stubs/layout.sh\"", out int rc);
     Assert.True(rc == 0, output);
     Directory.SetCurrentDirectory(C);
-    foreach (string program in new[] { "GalvaVo" })
+    foreach (string program in new[] { "GalvaVo", "ReportingDevis", "ReportingPTTT" })
     {
       if (Directory.Exists(Path.GetDirectoryName(Prefs(program)))) Directory.Delete(Path.GetDirectoryName(Prefs(program)), true);
     }

@@ -47,6 +47,9 @@ public static class Ui
   public static T Get<T>(object owner, string name) =>
     (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(owner);
 
+  public static void Set(object owner, string name, object value) =>
+    owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).SetValue(owner, value);
+
   public static object Call(object owner, string name, params object[] args) =>
     owner.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).Invoke(owner, args);
 

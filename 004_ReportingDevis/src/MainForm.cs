@@ -1209,7 +1209,8 @@ namespace ReportingDevis
         string strFile = _reportObject.exportInfo.foldername + "\\" + _reportObject.exportInfo.filename + " " + sdDate;
         using (XLWorkbook wb = new XLWorkbook())
         {
-          wb.Worksheets.Add(exportTable, sTitle);
+          // Excel sheet names hold at most 31 characters.
+          wb.Worksheets.Add(exportTable, sTitle.Length > 31 ? sTitle.Substring(0, 31) : sTitle);
           wb.Worksheets.Add(dCritere, "Critères de recherche");
           wb.SaveAs(strFile + ".xlsx");
         }
@@ -1219,14 +1220,16 @@ namespace ReportingDevis
         MessageBox.Show(exc.Message, "Avertissement", MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1, MessageBoxOptions.DefaultDesktopOnly);
       }
     }
+    /// <summary>
+    /// Export and paging are only turned off here: the results turn them back on.
+    /// </summary>
     private void EnableButtons(bool bEnable)
     {
-      btnExport.Enabled = bEnable;
       btnRefresh.Enabled = bEnable;
       btnSave.Enabled = bEnable;
       btnInitCriteria.Enabled = bEnable;
-      btnNext.Enabled = bEnable;
-      btnPrevious.Enabled = bEnable;
+      if (!bEnable)
+        btnExport.Enabled = btnNext.Enabled = btnPrevious.Enabled = false;
       if (!bEnable)
         statusLabel.Text = "Recherche en cours, Veuillez patienter ...";
     }
@@ -1278,9 +1281,8 @@ namespace ReportingDevis
     {
       _startRow -= 100;
       _currentPage--;
-      // Next stays available while rows remain beyond this page. The - 1 accounts for the total
-      // row at 0.
-      btnNext.Enabled = _startRow + 100 >= _dataTable.Rows.Count - 1 ? false : true;
+      // Next stays available while rows remain beyond this page.
+      btnNext.Enabled = _startRow + 100 >= _dataTable.Rows.Count ? false : true;
       if (_startRow - 100 < 1)
         btnPrevious.Enabled = false;
       PopulateResults(false);
@@ -1292,9 +1294,9 @@ namespace ReportingDevis
     {
       _startRow += 100;
       _currentPage++;
-      // With 251 rows, moving to start 201 gives 301 >= 250, which turns Next off on the last
+      // With 251 rows, moving to start 201 gives 301 >= 251, which turns Next off on the last
       // page.
-      if (_startRow + 100 >= _dataTable.Rows.Count - 1)
+      if (_startRow + 100 >= _dataTable.Rows.Count)
         btnNext.Enabled = false;
       btnPrevious.Enabled = _startRow - 100 < 1 ? false : true;
       PopulateResults(false);
@@ -1349,18 +1351,17 @@ namespace ReportingDevis
         e.Handled = true;
     }
     /// <summary>
-    /// async void: callers cannot await completion, and exceptions are handled only by the catch
-    /// inside.
+    /// Completes once the results are shown. Exceptions are handled only by the catch inside.
     /// </summary>
-    public async void GetDataSetAsync()
+    public async Task GetDataSetAsync()
     {
       await Task.Run(async () =>
       {
         try
         {
-          // Rows from the previous search are dropped. The same table object is reused by paging,
-          // sorting and export.
-          _dataTable.Clear();
+          // Rows and columns from the previous search are dropped. The same table object is reused
+          // by paging, sorting and export.
+          _dataTable.Reset();
           using (var conn = new NpgsqlConnection(_connectionString))
           {
             await conn.OpenAsync();
@@ -1637,7 +1638,7 @@ namespace ReportingDevis
       if (bAdd)
       {
         // Next is offered only when the results exceed one page of 100.
-        btnNext.Enabled = _dataTable.Rows.Count - startPos > 100 ? true : false;
+        btnNext.Enabled = _dataTable.Rows.Count - 1 > 100 ? true : false;
         btnPrevious.Enabled = false;
         btnExport.Enabled = _dataTable.Rows.Count > startPos ? true : false;
       }
@@ -1715,7 +1716,7 @@ namespace ReportingDevis
     private void dataGridView1_SelectionChanged(object sender, EventArgs e)
     {
       // Row 0 is the pinned total, so selecting it is undone.
-      if (dataGridView1.CurrentRow.Index == 0)
+      if (dataGridView1.CurrentRow != null && dataGridView1.CurrentRow.Index == 0)
         dataGridView1.ClearSelection();
     }
     private void dataGridView1_MouseDoubleClick(object sender, MouseEventArgs e)
@@ -1894,7 +1895,7 @@ namespace ReportingDevis
             chkBox.MinimumSize = new Size(0,21);
             chkBox.Size = new Size(chkInfo.width, chkInfo.height);
             // Any box other than checkEFNo gets the checkEFYes handler.
-            chkBox.CheckedChanged += new EventHandler(chkInfo.name == "checkEFNo" ? checkEFNo_CheckedChanged : checkEFYes_CheckedChanged);
+            chkBox.CheckedChanged += new EventHandler(chkInfo.name == "checkEFNo" ? (EventHandler)checkEFNo_CheckedChanged : checkEFYes_CheckedChanged);
             searchTableLayoutPanel.Controls.Add(chkBox, chkInfo.column, chkInfo.row);
             chkBox.ResumeLayout(false);
             searchTableLayoutPanel.SetColumnSpan(chkBox, chkInfo.columnspan);
@@ -1915,7 +1916,7 @@ namespace ReportingDevis
             radioBtn.Size = new Size(radioInfo.width, radioInfo.height);
             radioBtn.CheckedColor = Color.LawnGreen;
             radioBtn.UnCheckedColor = Color.Gray;
-            radioBtn.CheckedChanged += new EventHandler(radioInfo.name == "checkEFNo" ? checkEFNo_CheckedChanged : checkEFYes_CheckedChanged);
+            radioBtn.CheckedChanged += new EventHandler(radioInfo.name == "checkEFNo" ? (EventHandler)checkEFNo_CheckedChanged : checkEFYes_CheckedChanged);
             searchTableLayoutPanel.Controls.Add(radioBtn, radioInfo.column, radioInfo.row);
             radioBtn.ResumeLayout(false);
             searchTableLayoutPanel.SetColumnSpan(radioBtn, radioInfo.columnspan);
@@ -2756,7 +2757,7 @@ namespace ReportingDevis
         // ends never shifts a window.
         dTime = dTime.AddMonths(1);
       }
-      selectStr = "select 0 as sort_order, fullname, numps, numdevis, to_date(to_char(date_ef, '00000000'), 'yyyymmdd') as dateef, ef.status, total_devis , b.received_amount, c.planned_amount, " +
+      selectStr = "select 0 as sort_order, fullname, j.numpat, numps, numdevis, to_date(to_char(date_ef, '00000000'), 'yyyymmdd') as dateef, ef.status, total_devis , b.received_amount, c.planned_amount, " +
                     "(case when b.received_amount is null then total_devis else (total_devis-b.received_amount) end) as solde, (case when b.received_amount is null and c.planned_amount is null then total_devis when b.received_amount is null " +
                     "then (total_devis-c.planned_amount) when c.planned_amount is null then (total_devis-b.received_amount) else (total_devis-b.received_amount-c.planned_amount) end) as solde_notplanned,l.pastsolde,d.solde0, e.solde1, " +
                     "f.solde2, g.solde3, h.solde4, i.solde5 ";
@@ -2860,9 +2861,9 @@ namespace ReportingDevis
           selectStr += "from devisinfo as a inner join devisstatus on a.status = devisstatus.devisstatus_nb left join financeinfo as b on a.id_devisinf = b.id_devisinf ";
         }
       }
-      // Prefix of the status filter: a for synthese 4, b for the other syntheses, devisinfo for
-      // list and detail.
-      string statusStr = _searchType == 1 && _syntheseType == 4 ? "a.status = " : _searchType == 1 ? "b.status = "  : "devisinfo.status = ";
+      // Prefix of the status filter: the quotes are b in synthese 3, a in the other syntheses,
+      // devisinfo for list and detail.
+      string statusStr = _searchType == 1 && _syntheseType != 3 ? "a.status = " : _searchType == 1 ? "b.status = "  : "devisinfo.status = ";
       foreach (GidControl devControl in _reportObject.searchcriteria.gidcontrols)
       {
         switch (devControl.name)
@@ -3040,7 +3041,7 @@ namespace ReportingDevis
               // The agreement combo leaves out the entry with value 0 (see FillListValues). Combo
               // index n therefore maps to efStatus[n + 1], as long as that entry is first in the
               // list.
-              tmpStr += "financeinfo.status = " + _devisInfoObject.efStatus[nValue+1].value.ToString() + " and ";
+              tmpStr += (_searchType != 1 ? "financeinfo" : _syntheseType == 3 ? "a" : "b") + ".status = " + _devisInfoObject.efStatus[nValue+1].value.ToString() + " and ";
             }
             break;
           case "textMinEFPrice":
@@ -3137,8 +3138,8 @@ namespace ReportingDevis
             selectStr += " where " + tmpStr;
           selectStr += " group by typedevis_nb,typedevis_name order by typedevis_nb)  ";
           selectStr += "union all (select 4 as sort_order, 'Statut d''entente financière' as given_name, null as nb_devis, null as nbdevis_percent, null as total, null as moyen_total, null as paidamount, null as solde) ";
-          selectStr += "union all (select 5 as sort_order,  (case when length(efstatus_name) > 0 then efstatus_name else 'Non renseigné' end) as efstatus, count(a.id_efinf) as nb_devis, 0.0 as nbdevis_percent, sum(totaldevis) as total, 0.0 as moyen_total,sum(paid_amount) as paidamount, sum(total_devis)-sum(paid_amount) as solde ";
-          selectStr += "from financeinfo as a inner join efstatus on a.status = efstatus_nb inner join devisinfo as b on  a.id_devisinf=b.id_devisinf ";
+          selectStr += "union all (select 5 as sort_order,  (case when length(efstatus_name) > 0 then efstatus_name else 'Non renseigné' end) as efstatus, count(b.id_efinf) as nb_devis, 0.0 as nbdevis_percent, sum(totaldevis) as total, 0.0 as moyen_total,sum(paid_amount) as paidamount, sum(total_devis)-sum(paid_amount) as solde ";
+          selectStr += "from financeinfo as b inner join efstatus on b.status = efstatus_nb inner join devisinfo as a on  a.id_devisinf=b.id_devisinf ";
           if (tmpStr.Length > 0)
             selectStr += " where " + tmpStr;
           // The final order by sort_order keeps every header row directly before its group, which

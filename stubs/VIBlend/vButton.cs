@@ -7,7 +7,8 @@ namespace VIBlend.Utilities
 {
     public enum VIBLEND_THEME
     {
-        DESERT
+        DESERT,
+        ORANGE = 18
     }
 }
 
