@@ -97,15 +97,15 @@ namespace ReportingPTTT
         /// back with Invoke. Errors are shown with DefaultDesktopOnly because this thread has no
         /// owner window.
         /// </summary>
-        public async void GetDataSetAsync()
+        public async Task GetDataSetAsync()
         {
             await Task.Run(async () =>
             {
                 try
                 {
-                    // Clear drops the previous rows but keeps the columns, and Load then fills
-                    // from the reader.
-                    _dataTable.Clear();
+                    // Reset drops the previous rows and columns, and Load then fills from the
+                    // reader.
+                    _dataTable.Reset();
                     await using (var conn = new NpgsqlConnection(_connectionString))
                     {
                         await conn.OpenAsync();
@@ -373,7 +373,7 @@ namespace ReportingPTTT
 
             if (bAdd)
             {
-                btnNext.Enabled = (_dataTable.Rows.Count - iOffset > 100);
+                btnNext.Enabled = (_dataTable.Rows.Count - 1 > 100);
                 btnPrevious.Enabled = false;
                 // Export is offered only when at least one row beyond the leading non-result rows
                 // exists.
@@ -2577,10 +2577,8 @@ namespace ReportingPTTT
         {
             var strColumn = "select 0 ";
             var strCondition = "";
-            // The status column is taken from the profit table, aliased b, in synthese 1, 2 and 4,
-            // and from plantinfo, aliased a, in list, details and synthese 3. That matches the
-            // aliases each FROM clause declares below.
-            string t_table = (_searchType == 1) ? ((_syntheseType == 3) ? "a." : "b.") : "a.";
+            // The status column is taken from plantinfo, aliased a in every FROM clause below.
+            string t_table = "a.";
 
             if (_searchType == 1)
             {
@@ -2680,7 +2678,7 @@ namespace ReportingPTTT
                                 // Each selected list index is turned into the matching status
                                 // value. Several statuses are ORed inside parentheses so the
                                 // surrounding ANDs still apply to the whole group.
-                                strCondition += $"{t_table}status = {_devisInfoObject.devisStatus[index].value} or ";
+                                strCondition += $"{t_table}status = {_devisInfoObject.planStatus[index].value} or ";
                             }
 
                             if (strCondition.EndsWith(" or "))
@@ -2997,7 +2995,7 @@ namespace ReportingPTTT
                                     foreach (var item in listCondition)
                                     {
                                         index = Convert.ToInt32(item);
-                                        foreach (var status in _devisInfoObject.devisStatus)
+                                        foreach (var status in _devisInfoObject.planStatus)
                                         {
                                             if (status.value == index)
                                             {
@@ -3084,7 +3082,8 @@ namespace ReportingPTTT
 
                 using (XLWorkbook wb = new XLWorkbook())
                 {
-                    wb.Worksheets.Add(dataTableResult, with);
+                    // Excel sheet names hold at most 31 characters.
+                    wb.Worksheets.Add(dataTableResult, with.Length > 31 ? with.Substring(0, 31) : with);
                     wb.Worksheets.Add(dataTable, "Critères de recherche");
                     wb.SaveAs(finalPath + ".xlsx");
                 }
@@ -3097,16 +3096,16 @@ namespace ReportingPTTT
 
         /// <summary>
         /// This is called with false while a search runs, so no second search or export starts
-        /// until buttons are re-enabled.
+        /// until buttons are re-enabled. Export and paging are only turned off here: the results
+        /// turn them back on.
         /// </summary>
         private void EnableButtons(bool bEnable)
         {
-            btnExport.Enabled = bEnable;
             btnRefresh.Enabled = bEnable;
             btnSave.Enabled = bEnable;
             btnInitCriteria.Enabled = bEnable;
-            btnNext.Enabled = bEnable;
-            btnPrevious.Enabled = bEnable;
+            if (!bEnable)
+                btnExport.Enabled = btnNext.Enabled = btnPrevious.Enabled = false;
 
             if (!bEnable)
                 statusLabel.Text = "Recherche en cours, Veuillez patienter ...";
@@ -3130,7 +3129,7 @@ namespace ReportingPTTT
             if (!string.IsNullOrEmpty(_connectionString))
                 await Task.Run(() =>
                 {
-                    GetDataSetAsync();
+                    return GetDataSetAsync();
                 });
             EnableButtons(true);
         }
@@ -3182,7 +3181,7 @@ namespace ReportingPTTT
         {
             _startRow -= 100;
             _currentPage--;
-            btnNext.Enabled = !((_startRow + 100) >= (_dataTable.Rows.Count - 1));
+            btnNext.Enabled = !((_startRow + 100) >= _dataTable.Rows.Count);
 
             if (_startRow - 100 < 1)
                 btnPrevious.Enabled = false;
@@ -3196,7 +3195,7 @@ namespace ReportingPTTT
             _currentPage++;
             // Next stops when the next page would begin at or past the last row. With 250 results,
             // _startRow 201 gives 301, which is at least 250, so Next is disabled.
-            if ((_startRow + 100) >= (_dataTable.Rows.Count - 1))
+            if ((_startRow + 100) >= _dataTable.Rows.Count)
                 btnNext.Enabled = false;
 
             btnPrevious.Enabled = (_startRow - 100 < 1) ? false : true;
