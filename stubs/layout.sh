@@ -16,11 +16,14 @@ ln -sfn $C $C/C:
 ln -sfn $C /:
 ln -sfn $C/windows /windows
 
-rm -rf $C/wingid/datas $C/wingid/Net6.0/Datas $C/windows/system32/Tasks $C/tmp $C/gprofile $C/gid
-mkdir -p $C/tmp $C/gprofile
+rm -rf $C/wingid/datas $C/wingid/Net6.0/Datas $C/windows/system32/Tasks $C/tmp $C/gprofile $C/gid $C/patients $C/radio $C/renrevo $C/reports
 for part in "$repo"/0*/wingid; do
   cp -r "$part" $C/
 done
+# Folders named with backslashes, which Mono creates for a relative Windows path, are left-overs.
+find $C -maxdepth 1 -name '*\\*' -exec rm -rf {} +
+# The host's settings, clients and practitioners' folders (stubs/host), its paths rooted at /c.
+cp -r "$repo/stubs/host/." $C/
 install -m 755 "$repo/stubs/schtasks.sh" $C/windows/system32/schtasks.exe
 install -m 755 "$repo/stubs/ConfigClients.sh" $C/wingid/ConfigClients.exe
 install -m 755 "$repo/stubs/CallGidPatient.sh" $C/wingid/CallGidPatient.exe

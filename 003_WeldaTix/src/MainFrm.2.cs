@@ -176,7 +176,7 @@ namespace WeldaTix
 
             // Only the exact text "False" under Execution/Allow blocks e-mail while the patient
             // records are updated.
-            string altXLAllow = iniFileHandler.IniReadValue("Execution", "Allow", "C:\\\\gprofile\\\\gidrech.ini");
+            string altXLAllow = iniFileHandler.IniReadValue("Execution", "Allow", "C:\\\\gprofile\\\\Gidrech.ini");
             if (altXLAllow == "False")
             {
                 MessageBox.Show("La mise à jour du dossier des patients est en cours d'exécution.\nVeuillez patienter !", "Avertissement", MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -723,7 +723,7 @@ namespace WeldaTix
                     {
                         // Printing needs either print permission; without one the key is marked
                         // handled and nothing prints.
-                        if ((m_fileHandler.DocumentAccessPermissions & (TXTextControl.DocumentAccessPermission.Print | TXTextControl.DocumentAccessPermission.PrintHighQuality)) != 0)
+                        if ((m_fileHandler.DocumentAccessPermissions & (TXTextControl.DocumentAccessPermissions.AllowLowLevelPrinting | TXTextControl.DocumentAccessPermissions.AllowHighLevelPrinting)) != 0)
                             m_textControl.Print(m_fileHandler.DocumentTitle + " - " + this.ProductName);
                         else
                             e.Handled = true;

@@ -57,7 +57,8 @@ namespace WeldaTix
 			// executable's. For example, "D:\work" gives "D:\wingid\datas\champ de fusion.xml".
 			var szDrive = currentDir.Substring(0, 1);
 			szDrive += @":\wingid\datas\champ de fusion.xml";
-			dsDico.ReadXml(szDrive);
+			// Read through the file API: on Mono a path such as "/:\wingid\..." is not a valid URI.
+			dsDico.ReadXml(new StringReader(File.ReadAllText(szDrive)));
 
 			// Tables from index 5 onward get generated button entries, so table n pairs with list
 			// entry n. The first five tables must stay in the same order as the fixed entries

@@ -12,18 +12,14 @@ using TXTextControl;
 using TXTextControl.Windows.Forms.Ribbon;
 
 using Microsoft.Win32;
-using TXDocumentServer;
-using AutocompleteMenuNS;
-using TXTextControl.DocumentServer.Forms;
 using TXSpell;
-using SocketTools;
 using System.Reflection;
 using System.Net.Sockets;
 using WeldaTix.FileHandling;
 using System.Net.Mail;
-using eMail;
 using System.Security.Cryptography.X509Certificates;
-using WeldaTix.Controls;
+using DialogResult = System.Windows.Forms.DialogResult;
+using MessageBoxIcon = System.Windows.Forms.MessageBoxIcon;
 
 
 
@@ -121,7 +117,7 @@ namespace WeldaTix
             // NUMPAT must hold an integer. An empty or non-numeric value makes Convert.ToInt32
             // throw and stops the load.
             m_fileHandler.m_nNumPat = Convert.ToInt32(szValue);
-            _DataBaseName = iniFileHandler.IniReadValue("COURRIER", "BASE_NAME", "C:\\gprofile\\gidttx.ini");
+            _DataBaseName = iniFileHandler.IniReadValue("COURRIER", "BASE_NAME", "C:\\gprofile\\Gidttx.ini");
             if (_DataBaseName.Length <= 0)
             {
                 MessageBox.Show("Le nom de source de données est absent dans la configuration.\nLe systme utilise c:\\tmp\\clients.xml par défaut !", "Avertissement", MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -630,7 +626,7 @@ namespace WeldaTix
 
             // An empty USER selects section LICENCE_USER0, whereas MainFrm_Load uses user 1 when
             // USER is not a number.
-            szValue = licenceIni.IniReadValue("RECHERCHE", "USER", "c:\\gprofile\\gidrech.ini");
+            szValue = licenceIni.IniReadValue("RECHERCHE", "USER", "c:\\gprofile\\Gidrech.ini");
             if (szValue.Length <= 0)
                 szValue = "0";
 

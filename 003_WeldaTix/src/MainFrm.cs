@@ -469,12 +469,12 @@ namespace WeldaTix
             if (argProg == "10")
             {
                 //Reinitialise gidrech.ini to prevent running again..
-                iniFileHandler.IniWriteValue("Execution", "Allow", "False", "C:\\\\gprofile\\\\gidrech.ini");
+                iniFileHandler.IniWriteValue("Execution", "Allow", "False", "C:\\\\gprofile\\\\Gidrech.ini");
             }
             // The addresses are always written, so an empty argument clears any previous value.
             // The program is started without waiting for it to exit.
-            iniFileHandler.IniWriteValue("EMail", "To", toadr, "C:\\\\gprofile\\\\gidrech.ini");
-            iniFileHandler.IniWriteValue("EMail", "CopyTo", copyadr, "C:\\\\gprofile\\\\gidrech.ini");
+            iniFileHandler.IniWriteValue("EMail", "To", toadr, "C:\\\\gprofile\\\\Gidrech.ini");
+            iniFileHandler.IniWriteValue("EMail", "CopyTo", copyadr, "C:\\\\gprofile\\\\Gidrech.ini");
             // The tool is expected on the drive of the patient path. "D:\patients" gives
             // "D:\wingid\UpdateClinic.exe". The patient path must be at least three characters
             // long.

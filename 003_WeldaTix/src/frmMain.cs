@@ -13,14 +13,8 @@ using TXTextControl.Windows.Forms;
 using TXTextControl.Windows.Forms.Ribbon;
 using TXTextControl.DocumentServer;
 
-using AutocompleteMenuNS;
 using Newtonsoft.Json;
-using WeldaTix.models;
-using WeldaTix.common;
-using SocketTools;
-using TXSpell.Windows.Forms;
 using Florentis;
-using WeldaTix.forms;
 using System.Data.Common;
 
 namespace WeldaTix
@@ -442,7 +436,7 @@ namespace WeldaTix
         /// type. Unknown extensions give WordprocessingML. "tx" maps to InternalUnicodeFormat, not
         /// the InternalFormat used by GetStreamType.
         /// </summary>
-        public static StreamType ToTxStreamType(this string fileExt)
+        public static StreamType ToTXStreamType(this string fileExt)
         {
             if (fileExt.StartsWith("."))
                 fileExt = fileExt.Substring(1);
