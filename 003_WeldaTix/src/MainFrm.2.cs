@@ -184,13 +184,14 @@ namespace WeldaTix
             }
 
             // c:\tmp\sendfiles must exist because FormEmail empties it below, before the dialog
-            // opens, so each send starts with the folder empty.
-            DirWork = "c:" + "\\tmp";
+            // opens, so each send starts with the folder empty. The full path lets Mono map the
+            // drive-relative path.
+            DirWork = Path.GetFullPath("c:" + "\\tmp");
             if (!System.IO.Directory.Exists(DirWork))
             {
                 System.IO.Directory.CreateDirectory(DirWork);
             }
-            DirWork = "c:" + "\\tmp\\sendfiles";
+            DirWork = Path.GetFullPath("c:" + "\\tmp\\sendfiles");
             if (!System.IO.Directory.Exists(DirWork))
             {
                 System.IO.Directory.CreateDirectory(DirWork);
