@@ -5,7 +5,7 @@
 # - the host's data, reset on each run: each part's shipped wingid tree and the sample host
 #   data below;
 # - the stand-ins: /c/windows/system32/schtasks.exe (Task Scheduler), /c/wingid/ConfigClients.exe,
-#   /c/wingid/CallGidPatient.exe;
+#   /c/wingid/CallGidPatient.exe, /c/wingid/UpdateClinic.exe;
 # - with --install, the built programs (bin/Debug/net48 of each part) in /c/wingid/Net6.0/Programs.
 set -e
 repo=$(cd "$(dirname "$0")/.." && pwd)
@@ -16,7 +16,7 @@ ln -sfn $C $C/C:
 ln -sfn $C /:
 ln -sfn $C/windows /windows
 
-rm -rf $C/wingid/datas $C/wingid/Net6.0/Datas $C/windows/system32/Tasks $C/tmp $C/gprofile $C/gid $C/patients $C/radio $C/renrevo $C/reports
+rm -rf $C/wingid/datas $C/wingid/Net6.0/Datas $C/windows/system32/Tasks $C/tmp $C/gprofile $C/gid $C/patients $C/radio $C/renrevo $C/reports $C/modeles
 for part in "$repo"/0*/wingid; do
   cp -r "$part" $C/
 done
@@ -27,7 +27,8 @@ cp -r "$repo/stubs/host/." $C/
 install -m 755 "$repo/stubs/schtasks.sh" $C/windows/system32/schtasks.exe
 install -m 755 "$repo/stubs/ConfigClients.sh" $C/wingid/ConfigClients.exe
 install -m 755 "$repo/stubs/CallGidPatient.sh" $C/wingid/CallGidPatient.exe
-rm -f $C/wingid/ConfigClients.calls $C/wingid/CallGidPatient.calls $C/wingid/userinfo.ini
+install -m 755 "$repo/stubs/UpdateClinic.sh" $C/wingid/UpdateClinic.exe
+rm -f $C/wingid/ConfigClients.calls $C/wingid/CallGidPatient.calls $C/wingid/UpdateClinic.calls $C/wingid/userinfo.ini
 # Each principal search model is also kept, untouched, in AllModels.
 mkdir -p $C/wingid/datas/MODELES/Recherche/AllModels
 find $C/wingid/datas/MODELES/Recherche -mindepth 2 -name '*.json' -not -path '*/AllModels/*' -exec cp {} $C/wingid/datas/MODELES/Recherche/AllModels/ \;

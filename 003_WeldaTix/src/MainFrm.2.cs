@@ -893,7 +893,7 @@ namespace WeldaTix
                         // marked dirty and signed.
                         if (img.Name.Contains("IMAGE_PARAPATIENT"))
                         {
-                            if (System.IO.File.Exists(@"c:\reports\signature_patient_para.png"))
+                            if (System.IO.File.Exists(System.IO.Path.GetFullPath(@"c:\reports\signature_patient_para.png")))
                             {
                                 m_fileHandler.ChangeImageFileName(m_textControl, img,
                                     "c:\\reports\\signature_patient_para.png", false);

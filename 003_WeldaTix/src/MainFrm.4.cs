@@ -42,26 +42,27 @@ namespace WeldaTix
             try
             {
                 // Signature images from an earlier session are removed from c:\tmp and c:\reports
-                // before any document loads. Any failure is swallowed and start-up continues.
-                if (File.Exists(("c:\\tmp\\signature_patient.png")))
+                // before any document loads. Any failure is swallowed and start-up continues. The
+                // full paths let Mono map the drive-relative paths.
+                if (File.Exists(Path.GetFullPath("c:\\tmp\\signature_patient.png")))
                 {
 
-                    File.Delete("c:\\tmp\\signature_patient.png");
+                    File.Delete(Path.GetFullPath("c:\\tmp\\signature_patient.png"));
                 }
-                if (File.Exists(("c:\\reports\\signature_patient.png")))
+                if (File.Exists(Path.GetFullPath("c:\\reports\\signature_patient.png")))
                 {
 
-                    File.Delete("c:\\reports\\signature_patient.png");
+                    File.Delete(Path.GetFullPath("c:\\reports\\signature_patient.png"));
                 }
-                if (File.Exists(("c:\\reports\\signature_patient_para.png")))
+                if (File.Exists(Path.GetFullPath("c:\\reports\\signature_patient_para.png")))
                 {
 
-                    File.Delete("c:\\reports\\signature_patient_para.png");
+                    File.Delete(Path.GetFullPath("c:\\reports\\signature_patient_para.png"));
                 }
-                if (File.Exists(("c:\\tmp\\signature_patient_para.png")))
+                if (File.Exists(Path.GetFullPath("c:\\tmp\\signature_patient_para.png")))
                 {
 
-                    File.Delete("c:\\tmp\\signature_patient_para.png");
+                    File.Delete(Path.GetFullPath("c:\\tmp\\signature_patient_para.png"));
                 }
 
             }
@@ -324,25 +325,25 @@ namespace WeldaTix
                     if (e.Cancel == false)
                     {
                         SaveAppSettings();
-                        if (File.Exists(("c:\\tmp\\signature_patient.png")))
+                        if (File.Exists(Path.GetFullPath("c:\\tmp\\signature_patient.png")))
                         {
 
-                            File.Delete("c:\\tmp\\signature_patient.png");
+                            File.Delete(Path.GetFullPath("c:\\tmp\\signature_patient.png"));
                         }
-                        if (File.Exists(("c:\\reports\\signature_patient.png")))
+                        if (File.Exists(Path.GetFullPath("c:\\reports\\signature_patient.png")))
                         {
 
-                            File.Delete("c:\\reports\\signature_patient.png");
+                            File.Delete(Path.GetFullPath("c:\\reports\\signature_patient.png"));
                         }
-                        if (File.Exists(("c:\\reports\\signature_patient_para.png")))
+                        if (File.Exists(Path.GetFullPath("c:\\reports\\signature_patient_para.png")))
                         {
 
-                            File.Delete("c:\\reports\\signature_patient_para.png");
+                            File.Delete(Path.GetFullPath("c:\\reports\\signature_patient_para.png"));
                         }
-                        if (File.Exists(("c:\\tmp\\signature_patient_para.png")))
+                        if (File.Exists(Path.GetFullPath("c:\\tmp\\signature_patient_para.png")))
                         {
 
-                            File.Delete("c:\\tmp\\signature_patient_para.png");
+                            File.Delete(Path.GetFullPath("c:\\tmp\\signature_patient_para.png"));
                         }
 
                     }

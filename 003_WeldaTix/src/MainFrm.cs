@@ -34,6 +34,7 @@ namespace WeldaTix
 
 			// Create the FileHandler and set the text control that will handle the files.
 			m_fileHandler = new WeldaTix.FileHandling.FileHandler(this, m_textControl);
+			DeserializeJason();
             if (Args.Length > 0)
             {
                 //Shell extention, need to detect when txt file is opened from outlook to send it by email
@@ -78,8 +79,16 @@ namespace WeldaTix
                 this.Hide();
             }
 		}
+        /// <summary>
+        /// Reads the image placeholder sizes and tag groups that UpdateJsonImageInfo writes, from
+        /// the drive of the current directory.
+        /// </summary>
         private void DeserializeJason()
         {
+            string szJsonPath = Directory.GetCurrentDirectory().Substring(0, 1) + ":\\wingid\\datas\\imagetaginfo1.json";
+            m_fileHandler.m_jsonObject = File.Exists(Path.GetFullPath(szJsonPath))
+                ? JsonConvert.DeserializeObject<RootObject>(File.ReadAllText(szJsonPath))
+                : new RootObject();
         }
 		public static System.Drawing.Icon AppIcon
 		{
@@ -392,6 +401,8 @@ namespace WeldaTix
                 WeldaTix.Properties.Settings.Default.LastWindowPos = new System.Drawing.Point(this.RestoreBounds.Left, this.RestoreBounds.Top);
                 WeldaTix.Properties.Settings.Default.LastWindowSize = new System.Drawing.Size(this.RestoreBounds.Width, this.RestoreBounds.Height);
             }
+            if (!m_isTablette)
+                WeldaTix.Properties.Settings.Default.LastWindowState = this.WindowState;
             if (m_isTablette)
             {
                 WeldaTix.Properties.Settings.Default.LastTablettePos = new System.Drawing.Point(this.Left, this.Top);
@@ -430,13 +441,14 @@ namespace WeldaTix
         }
         public void CheckForClinicUpdates(string saveFileName)
         {
-            // All compared paths are upper-cased, so the match ignores case. Only the patient
-            // folder itself or its "\AUTRE" X-ray folder qualify, not subfolders.
-            string folder = Path.GetDirectoryName(saveFileName).ToUpper();
+            // All compared paths are upper-cased, so the match ignores case, and written with '/',
+            // so a path from the file dialog matches one built with '\\'. Only the patient folder
+            // itself or its "\AUTRE" X-ray folder qualify, not subfolders.
+            string folder = Path.GetDirectoryName(saveFileName.Replace('\\', '/')).Replace('\\', '/').ToUpper();
             string getext = Path.GetExtension(saveFileName);
             string ext = getext.ToUpper();
-            string pat = m_fileHandler.m_PatientPath.ToUpper();
-            string patext = m_fileHandler.m_RadioPatientPath.ToUpper() + "\\AUTRE";
+            string pat = m_fileHandler.m_PatientPath.Replace('\\', '/').ToUpper();
+            string patext = (m_fileHandler.m_RadioPatientPath + "\\AUTRE").Replace('\\', '/').ToUpper();
             bool textdoc = false;
             // Only text, Word and PDF files are registered, and only when m_nNotepat is 0.
             if (ext == ".TX" || ext == ".DOC" || ext == ".DOCX" || ext == ".PDF")

@@ -199,9 +199,10 @@ namespace TXTextControl
     public enum ImageSaveMode { Auto, SaveAsData, SaveAsFileReference }
 
     /// <summary>
-    /// An image, from a file or from a System.Drawing.Image; its size is in pixels.
+    /// An image, from a file or from a System.Drawing.Image; its size is in pixels. Like a text
+    /// frame, it is a frame of the document.
     /// </summary>
-    public class Image
+    public class Image : FrameBase
     {
         private string fileName = "";
 
@@ -215,7 +216,6 @@ namespace TXTextControl
 
         internal System.Drawing.Image Data;
         public int ID { get; set; }
-        public string Name { get; set; } = "";
         public int HorizontalScaling { get; set; } = 100;
         public int VerticalScaling { get; set; } = 100;
         public int FilterIndex { get; set; }
@@ -235,9 +235,11 @@ namespace TXTextControl
             set
             {
                 fileName = value ?? "";
-                if (System.IO.File.Exists(System.IO.Path.GetFullPath(fileName)))
+                if (fileName.Length > 0 && System.IO.File.Exists(System.IO.Path.GetFullPath(fileName)))
                 {
-                    using (System.Drawing.Image image = System.Drawing.Image.FromFile(fileName))
+                    // Read through a file stream, which maps the backslashes of a Windows path.
+                    using (var stream = System.IO.File.OpenRead(fileName))
+                    using (System.Drawing.Image image = System.Drawing.Image.FromStream(stream))
                         Size = image.Size;
                 }
             }
@@ -247,6 +249,9 @@ namespace TXTextControl
     public class ImageCollection : IEnumerable
     {
         internal readonly List<Image> Items = new List<Image>();
+        private readonly Action added;
+
+        internal ImageCollection(Action added = null) { this.added = added; }
 
         public IEnumerator GetEnumerator() => Items.ToList().GetEnumerator();
         public Image GetItem(int id) => Items.FirstOrDefault(i => i.ID == id);
@@ -254,6 +259,7 @@ namespace TXTextControl
         public bool Add(Image image, HorizontalAlignment alignment, int textPosition, ImageInsertionMode insertionMode)
         {
             Items.Add(image);
+            added?.Invoke();
             return true;
         }
     }

@@ -1,6 +1,6 @@
 // Stand-in for TX Text Control (not served): the text control. It shows the body text in an
-// editable text box (typing moves the fields and links like any other edit), the text frames in
-// a list beside it (selecting one selects the frame), keeps undo and redo, loads and saves its own
+// editable text box (typing moves the fields and links like any other edit), the text frames and
+// images in a list beside it (selecting one selects the frame), keeps undo and redo, loads and saves its own
 // XML format for every stream type (plain text as text), and prints its text lines on a print
 // document.
 using System;
@@ -39,6 +39,7 @@ namespace TXTextControl
             Selection = new Selection(this);
             Lines = new LineCollection(Body);
             Frames = new FrameCollection(this);
+            Images = new ImageCollection(ShowFrames);
             Controls.Add(editor);
             Controls.Add(frameList);
             Body.Changed += () => { ShowText(); OnChanged(EventArgs.Empty); };
@@ -68,7 +69,7 @@ namespace TXTextControl
         public HypertextLinkCollection HypertextLinks { get; }
         public ApplicationFieldCollection ApplicationFields { get; }
         public SubTextPartCollection SubTextParts { get; }
-        public ImageCollection Images { get; private set; } = new ImageCollection();
+        public ImageCollection Images { get; private set; }
         public TextFrameCollection TextFrames { get; private set; } = new TextFrameCollection();
         public FrameCollection Frames { get; }
         public SectionCollection Sections { get; private set; } = new SectionCollection();
@@ -209,7 +210,7 @@ namespace TXTextControl
         {
             if (syncing) return;
             if (SelectedFrame != null) FrameDeselected?.Invoke(this, new FrameEventArgs(SelectedFrame));
-            SelectedFrame = frameList.SelectedIndex < 0 ? null : TextFrames.Items[frameList.SelectedIndex];
+            SelectedFrame = frameList.SelectedIndex < 0 ? null : TextFrames.Items.Cast<FrameBase>().Concat(Images.Items).ElementAt(frameList.SelectedIndex);
             if (SelectedFrame != null) FrameSelected?.Invoke(this, new FrameEventArgs(SelectedFrame));
         }
 
@@ -218,7 +219,8 @@ namespace TXTextControl
             syncing = true;
             frameList.Items.Clear();
             foreach (TextFrame frame in TextFrames.Items) frameList.Items.Add($"[{frame.Name}] {frame.Content.Text}");
-            frameList.Visible = TextFrames.Count > 0;
+            foreach (Image image in Images.Items) frameList.Items.Add($"[{image.Name}] {image.FileName}");
+            frameList.Visible = frameList.Items.Count > 0;
             SelectedFrame = null;
             syncing = false;
         }
@@ -342,7 +344,7 @@ namespace TXTextControl
                     ? DocumentAccessPermissions.AllowAll
                     : (DocumentAccessPermissions)Enum.Parse(typeof(DocumentAccessPermissions), (string)security.Attribute("Permissions"));
             }
-            Images = new ImageCollection();
+            Images = new ImageCollection(ShowFrames);
             TextFrames = new TextFrameCollection();
             Sections = new SectionCollection();
             ReadPart(document, Body);
@@ -398,6 +400,7 @@ namespace TXTextControl
             image.HorizontalScaling = (int)element.Attribute("HorizontalScaling");
             image.VerticalScaling = (int)element.Attribute("VerticalScaling");
             image.Location = new Point((int)element.Attribute("X"), (int)element.Attribute("Y"));
+            if (image.Size.IsEmpty) image.Size = new Size((int?)element.Attribute("Width") ?? 0, (int?)element.Attribute("Height") ?? 0);
             return image;
         }
 
@@ -432,7 +435,8 @@ namespace TXTextControl
         {
             var element = new XElement("Image", new XAttribute("Name", image.Name), new XAttribute("ID", image.ID), new XAttribute("FileName", image.FileName),
                 new XAttribute("HorizontalScaling", image.HorizontalScaling), new XAttribute("VerticalScaling", image.VerticalScaling),
-                new XAttribute("X", image.Location.X), new XAttribute("Y", image.Location.Y));
+                new XAttribute("X", image.Location.X), new XAttribute("Y", image.Location.Y),
+                new XAttribute("Width", image.Size.Width), new XAttribute("Height", image.Size.Height));
             if (image.Data != null && image.FileName.Length == 0)
             {
                 using (var stream = new MemoryStream())

@@ -240,9 +240,9 @@ namespace WeldaTix.FileHandling
             return bIsimagesToBeMerged;
         }
         /// <summary>
-        /// Rewrites m_lstInsertImageNames in place, from thumbnail paths to full-size image paths
-        /// in upper case. Example: "...\123\vignette\pan4.jpg" becomes "...\123\PANO\PAN4.JPG".
-        /// MergePatientImages depends on both the upper case and the folder names produced here.
+        /// Rewrites m_lstInsertImageNames in place, from thumbnail paths to full-size image paths,
+        /// in the folders GetLastFilenames reads. Example: "...\123\Vignette\pan4.jpg" becomes
+        /// "...\123\pano\pan4.jpg". MergePatientImages depends on the folder names produced here.
         /// </summary>
         public void ChangeImageNames()
         {
@@ -250,28 +250,27 @@ namespace WeldaTix.FileHandling
             for (int i=0;i<nbMax;i++)
             {
                 string strName = m_lstInsertImageNames[i];
-                strName = strName.ToUpper();
                 // The first matching prefix wins, so the order of these tests decides which folder
                 // a path maps to.
-                if (strName.Contains("\\DIG"))
+                if (strName.ToUpper().Contains("\\DIG"))
                 {
-                    strName = strName.Replace("\\VIGNETTE", "");
+                    strName = strName.Replace("\\Vignette", "");
                 }
-                else if (strName.Contains("\\IMG"))
+                else if (strName.ToUpper().Contains("\\IMG"))
                 {
-                    strName = strName.Replace("\\VIGNETTE", "");
+                    strName = strName.Replace("\\Vignette", "");
                 }
-                else if (strName.Contains("\\PAN"))
+                else if (strName.ToUpper().Contains("\\PAN"))
                 {
-                    strName = strName.Replace("\\VIGNETTE", "\\PANO");
+                    strName = strName.Replace("\\Vignette", "\\pano");
                 }
-                else if (strName.Contains("\\DOC"))
+                else if (strName.ToUpper().Contains("\\DOC"))
                 {
-                    strName = strName.Replace("\\VIGNETTE", "\\DOC");
+                    strName = strName.Replace("\\Vignette", "\\doc");
                 }
-                else if (strName.Contains("\\CEP"))
+                else if (strName.ToUpper().Contains("\\CEP"))
                 {
-                    strName = strName.Replace("\\VIGNETTE", "\\CEPHALO");
+                    strName = strName.Replace("\\Vignette", "\\cephalo");
                 }
                 m_lstInsertImageNames[i] = strName;
             }
@@ -296,32 +295,32 @@ namespace WeldaTix.FileHandling
                     if (image == null) { break; }
                     if (image.Name.Contains("IMAGE_RADIO") && name.Contains(strSubPath + "\\DIG"))
                     {
-                        ChangeImageFileName(textControl, image, name, false);
+                        ChangeImageFileName(textControl, image, fileName, false);
                         break;
                     }
                     else if (image.Name.Contains("IMAGE_PANO") && name.Contains(strSubPath + "\\PANO\\PAN") && image.FileName.Length <= 0)
                     {
-                        ChangeImageFileName(textControl, image, name, false);
+                        ChangeImageFileName(textControl, image, fileName, false);
                         break;
                     }
                     else if (image.Name.Contains("IMAGE_IMAGE") && name.Contains(strSubPath + "\\IMG") && image.FileName.Length <= 0)
                     {
-                        ChangeImageFileName(textControl, image, name, false);
+                        ChangeImageFileName(textControl, image, fileName, false);
                         break;
                     }
                     else if (image.Name.Contains("IMAGE_CEPHALO") && name.Contains(strSubPath + "\\CEPHALO"+"\\CEP") && image.FileName.Length <= 0)
                     {
-                        ChangeImageFileName(textControl, image, name, false);
+                        ChangeImageFileName(textControl, image, fileName, false);
                         break;
                     }
                     else if (image.Name.Contains("IMAGE_DOC") && name.Contains(strSubPath + "\\DOC"+"\\DOC") && image.FileName.Length <= 0)
                     {
-                        ChangeImageFileName(textControl, image, name, false);
+                        ChangeImageFileName(textControl, image, fileName, false);
                         break;
                     }
                     else if (image.Name.Contains("IMAGE_VIDE") && image.FileName.Length <= 0)
                     {
-                        ChangeImageFileName(textControl, image, name, false);
+                        ChangeImageFileName(textControl, image, fileName, false);
                         break;
                     }
                 }
@@ -603,7 +602,9 @@ namespace WeldaTix.FileHandling
                     return truePath;
                 }
 
-                using (System.Drawing.Image img = System.Drawing.Image.FromFile(path))
+                // Read and written through file streams, which map the backslashes of the path.
+                using (FileStream stream = File.OpenRead(path))
+                using (System.Drawing.Image img = System.Drawing.Image.FromStream(stream))
                 {
                     double imageWidth = img.Width * d1;
                     double imageHeight = img.Height * d1;
@@ -632,7 +633,8 @@ namespace WeldaTix.FileHandling
                         // yields JPEG data in a .bmp file. Sources with the same name in different
                         // folders write to the same copy.
                         truePath = @"c:\tmp\" + Path.GetFileName(path);
-                        resImage.Save(truePath, jpgEncoder, encParams);
+                        using (FileStream output = File.Create(truePath))
+                            resImage.Save(output, jpgEncoder, encParams);
                     }
                 }
 
@@ -1277,11 +1279,11 @@ namespace WeldaTix.FileHandling
                 if (fileName.Length>0)
                 {
                     string ext = Path.GetExtension(fileName);
-                    // For a non-TX target ".tx" is removed so that the dialog appends the chosen
-                    // extension, e.g. "bilan.tx" becomes "bilan".
-                    if (streamType.HasValue && streamType != StreamType.InternalFormat && streamType != StreamType.InternalUnicodeFormat)
+                    // For a non-TX target the ".tx" extension is removed so that the dialog appends the
+                    // chosen extension, e.g. "bilan.tx" becomes "bilan"; "note.txt" keeps its name.
+                    if (streamType.HasValue && streamType != StreamType.InternalFormat && streamType != StreamType.InternalUnicodeFormat && ext == ".tx")
                     {
-                        fileName = fileName.Replace(".tx", "");
+                        fileName = Path.ChangeExtension(fileName, null);
                     }
                     oFileDialog.FileName = fileName;
                 }
