@@ -36,6 +36,9 @@ public class IniFile
     /// </summary>
     public void IniWriteValue(string section, string key, string value, string path)
     {
+        // A doubled separator counts as one, as in a Windows path; Mono would create the file
+        // under the unmapped name.
+        path = path.Replace("\\\\", "\\");
         List<string> lines = ReadLines(path);
         int insertAt = -1;
         bool inSection = false;

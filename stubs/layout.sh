@@ -16,7 +16,7 @@ ln -sfn $C $C/C:
 ln -sfn $C /:
 ln -sfn $C/windows /windows
 
-rm -rf $C/wingid/datas $C/wingid/Net6.0/Datas $C/windows/system32/Tasks $C/tmp $C/gprofile $C/gid $C/patients $C/radio $C/renrevo $C/reports $C/modeles
+rm -rf $C/wingid/datas $C/wingid/Net6.0/Datas $C/windows/system32/Tasks $C/tmp $C/gprofile $C/gid $C/patients $C/radio $C/renrevo $C/reports $C/modeles $C/usb $C/E:
 for part in "$repo"/0*/wingid; do
   cp -r "$part" $C/
 done

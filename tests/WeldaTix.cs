@@ -70,11 +70,25 @@ public static class Editor
     if (name != null && Path.IsPathRooted(name))
     {
       box.Text = Path.GetDirectoryName(name);
+      Settle(dialog);
       button.PerformClick();
       name = Path.GetFileName(name);
     }
     if (name != null) box.Text = name;
+    Settle(dialog);
     button.PerformClick();
+  }
+
+  // Mono's file dialog makes the thumbnails of a folder's images in a thread that waits for the
+  // window while it holds the lock the window takes to stop it, on leaving the folder or closing:
+  // it is stopped first from another thread, the window answering meanwhile.
+  static void Settle(Form dialog)
+  {
+    Control view = dialog.Controls.Cast<Control>().Single(c => c.GetType().Name == "MWFFileView");
+    object maker = view.GetType().GetField("thumbCreator", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view);
+    if (maker == null) return;
+    var stop = System.Threading.Tasks.Task.Run(() => maker.GetType().GetMethod("Stop").Invoke(maker, null));
+    while (!stop.IsCompleted) Application.DoEvents();
   }
 
   // The file type and the folder a file dialog offers.

@@ -104,15 +104,15 @@ namespace WeldaTix
             try
             {
                 // Without a tmp folder at the root of drive _LecteurUsb, the drive is treated as
-                // not inserted.
-                DirWork = _LecteurUsb + ":" + "\\tmp";
+                // not inserted. The full paths let Mono map the drive-relative paths.
+                DirWork = Path.GetFullPath(_LecteurUsb + ":" + "\\tmp");
                 if (!System.IO.Directory.Exists(DirWork))
                 {
                     MessageBox.Show("Veuillez introduire la clé USB avant de continuer !", "Avertissement", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     return (false);
                 }
 
-                DirWork = _LecteurUsb + ":" + "\\tmp\\sendFiles";
+                DirWork = Path.GetFullPath(_LecteurUsb + ":" + "\\tmp\\sendFiles");
                 if (!System.IO.Directory.Exists(DirWork))
                 {
                     System.IO.Directory.CreateDirectory(DirWork);
@@ -132,19 +132,19 @@ namespace WeldaTix
 
                 // The Email, attach and image subfolders are created here so later writes can
                 // assume they exist.
-                DirWork = _LecteurUsb + ":" + "\\tmp\\sendFiles\\Email";
+                DirWork = Path.GetFullPath(_LecteurUsb + ":" + "\\tmp\\sendFiles\\Email");
                 if (!System.IO.Directory.Exists(DirWork))
                 {
                     System.IO.Directory.CreateDirectory(DirWork);
                 }
 
-                DirWork = _LecteurUsb + ":" + "\\tmp\\sendFiles\\attach";
+                DirWork = Path.GetFullPath(_LecteurUsb + ":" + "\\tmp\\sendFiles\\attach");
                 if (!System.IO.Directory.Exists(DirWork))
                 {
                     System.IO.Directory.CreateDirectory(DirWork);
                 }
 
-                DirWork = _LecteurUsb + ":" + "\\tmp\\sendFiles\\image";
+                DirWork = Path.GetFullPath(_LecteurUsb + ":" + "\\tmp\\sendFiles\\image");
                 if (!System.IO.Directory.Exists(DirWork))
                 {
                     System.IO.Directory.CreateDirectory(DirWork);

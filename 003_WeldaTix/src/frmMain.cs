@@ -184,7 +184,7 @@ namespace WeldaTix
 
         #region Write Print Settings
         /// <summary>
-        /// Saves the current document as the next free numbered file in the patient's "Autre"
+        /// Saves the current document as the next free numbered file in the patient's "autre"
         /// folder. It then writes the path to mailPatients. Errors are shown in a message box and
         /// not rethrown.
         /// </summary>
@@ -198,14 +198,14 @@ namespace WeldaTix
                 string newFileNameWOE = "";
                 string fileExt = GetFileExtension(docFormat);
 
-                // Creates the patient folder and its "Autre" subfolder if missing. Failures here
+                // Creates the patient folder and its "autre" subfolder if missing. Failures here
                 // are reported through the IOException handler.
                 if (!Directory.Exists(patientFile))
                 {
                     Directory.CreateDirectory(patientFile);
                 }
 
-                patientFile += @"\Autre";
+                patientFile += @"\autre";
                 if (!Directory.Exists(patientFile))
                 {
                     Directory.CreateDirectory(patientFile);

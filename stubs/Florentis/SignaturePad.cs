@@ -41,7 +41,9 @@ namespace Florentis
                 for (int i = 0; i < stroke.Length; ++i)
                     stroke[i] = new PointF(width * (i + 1) / 22f, height / 2f + (float)Math.Sin(i * 1.3 + signer.Length) * height / 4f);
                 graphics.DrawCurve(pen, stroke);
-                bitmap.Save(fileName, ImageFormat.Png);
+                // Written through a file stream, which maps the backslashes of a Windows path.
+                using (var stream = System.IO.File.Create(fileName))
+                    bitmap.Save(stream, ImageFormat.Png);
             }
         }
     }
