@@ -101,6 +101,10 @@ public static class Editor
     return path;
   }
 
+  // A letter template with one merge field «Nom», in the template folder.
+  public static string Letter() =>
+    Document(Host.C + "modeles/lettre.tx", "<Document><Text>Bonjour «Nom»</Text><TextField Start=\"9\" Length=\"5\" Name=\"Nom\" /></Document>");
+
   // The text of a document part whose «Name» marks are text fields of that name.
   public static string Fields(string text) =>
     $"<Text>{SecurityElement.Escape(text)}</Text>" + string.Concat(Regex.Matches(text, "«(\\w+)»").Cast<Match>()

@@ -10,7 +10,6 @@ using Ribbon = TXTextControl.Windows.Forms.Ribbon;
 public class WeldaTixDocumentTests
 {
   static readonly IniFile Ini = new IniFile();
-  const string Letter = "<Document>" + "<Text>Bonjour «Nom»</Text><TextField Start=\"9\" Length=\"5\" Name=\"Nom\" />" + "</Document>";
 
   // A patient folder of the X-ray program: the photo, a panoramic with its attributes and tag,
   // and the thumbnails the image chooser shows.
@@ -71,7 +70,7 @@ public class WeldaTixDocumentTests
   public void MergeButton_FillsTheOpenDocumentWithThePatient()
   {
     Host.Reset();
-    string path = Document(Host.C + "modeles/lettre.tx", Letter);
+    string path = Letter();
     using var dialogs = new Dialogs();
     Editor.Run(new[] { path }, form =>
     {
@@ -90,7 +89,7 @@ public class WeldaTixDocumentTests
   public void New_AsksToSaveTheChanges_ThenEmptiesTheDocument()
   {
     Host.Reset();
-    string path = Document(Host.C + "modeles/lettre.tx", Letter);
+    string path = Letter();
     using var dialogs = new Dialogs { Answer = DialogResult.No };
     Editor.Run(new[] { path }, form =>
     {
@@ -135,7 +134,7 @@ public class WeldaTixDocumentTests
   public void RecentFiles_ListsTheDocumentsAndReopensOne_OrOffersToDropAMissingOne()
   {
     Host.Reset();
-    string lettre = Document(Host.C + "modeles/lettre.tx", Letter);
+    string lettre = Letter();
     string note = Document(Host.C + "modeles/note.tx", "<Document><Text>Note</Text></Document>");
     using var dialogs = new Dialogs { Answer = DialogResult.Yes };
     Editor.Run(new[] { note }, form =>
@@ -159,7 +158,7 @@ public class WeldaTixDocumentTests
   public void Save_WritesANamedDocumentInPlace_AndAsksANameForANewOne()
   {
     Host.Reset();
-    string path = Document(Host.C + "modeles/lettre.tx", Letter);
+    string path = Letter();
     string offered = null;
     using var dialogs = new Dialogs(save =>
     {
@@ -188,7 +187,7 @@ public class WeldaTixDocumentTests
   {
     Host.Reset();
     Patient(42);
-    string path = Document(Host.C + "modeles/lettre.tx", Letter);
+    string path = Letter();
     var offered = new System.Collections.Generic.List<string>();
     using var dialogs = new Dialogs(save =>
     {

@@ -11,7 +11,6 @@ using Ribbon = TXTextControl.Windows.Forms.Ribbon;
 // Images, links, dates, colours, tablet mode, keys, options, drag and drop, and the exit.
 public class WeldaTixEditingTests
 {
-  const string Letter = "<Document><Text>Bonjour «Nom»</Text><TextField Start=\"9\" Length=\"5\" Name=\"Nom\" /></Document>";
 
   static TXTextControl.Image Image(MainFrm form, string name) => Editor.Text(form).Images.Cast<TXTextControl.Image>().Single(i => i.Name == name);
 
@@ -122,7 +121,7 @@ public class WeldaTixEditingTests
   public void UndoRedo_AndTheKeys_ThatLeaveOrRemoveAField_Find_SelectAll_Overtype_AndTabs()
   {
     Host.Reset();
-    string path = Document(Host.C + "modeles/lettre.tx", Letter);
+    string path = Letter();
     using var dialogs = new Dialogs(dialog =>
     {
       if (dialog.Text == "Rechercher")
@@ -201,7 +200,7 @@ public class WeldaTixEditingTests
   public void DragAndDrop_OpensADocument_InsertsAnImage_AndRefusesTwoFiles()
   {
     Host.Reset();
-    string path = Document(Host.C + "modeles/lettre.tx", Letter);
+    string path = Letter();
     string photo = Picture(Host.C + "tmp/photo.jpg", 60, 80);
     using var dialogs = new Dialogs();
     Editor.Run(new string[0], form =>

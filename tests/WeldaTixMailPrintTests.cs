@@ -19,7 +19,6 @@ public class WeldaTixMailPrintTests
       System.Threading.Thread.Sleep(50);
     return File.ReadAllLines(file).Select(l => l.TrimStart('\uFEFF')).ToArray();
   }
-  const string Letter = "<Document><Text>Bonjour «Nom»</Text><TextField Start=\"9\" Length=\"5\" Name=\"Nom\" /></Document>";
 
   // Two patients in the data XML, for a mailing.
   static void TwoPatients() => Document(Host.C + "tmp/clients.xml", "<clients><ps_record><Nom_PS>Dr Martin Dupont</Nom_PS></ps_record>" +
@@ -38,7 +37,7 @@ public class WeldaTixMailPrintTests
     Patient(42);
     using var sink = new SmtpSink();
     Ini.IniWriteValue("PS1", "PortSMTPRenrevoTxt", sink.Port.ToString(), Mail);
-    string path = Document(Host.C + "modeles/lettre.tx", Letter);
+    string path = Letter();
     string to = null, attachments = null;
     using var dialogs = new Dialogs(mail =>
     {
@@ -182,7 +181,7 @@ public class WeldaTixMailPrintTests
   {
     Host.Reset();
     Patient(42);
-    string path = Document(Host.C + "modeles/lettre.tx", Letter);
+    string path = Letter();
     using var dialogs = new Dialogs();
     Editor.Run(new[] { path }, form =>
     {
@@ -204,7 +203,7 @@ public class WeldaTixMailPrintTests
   public void PreviewQuickPrintAndCtrlP_PrintTheWholeDocument_AsItsPermissionsAllow()
   {
     Host.Reset();
-    string path = Document(Host.C + "modeles/lettre.tx", Letter);
+    string path = Letter();
     string previewed = null;
     using var dialogs = new Dialogs(preview =>
     {
@@ -234,7 +233,7 @@ public class WeldaTixMailPrintTests
     Host.Reset();
     TwoPatients();
     Ini.IniWriteValue("RECHERCHE", "MAIL", "1", Gidrech);
-    string path = Document(Host.C + "modeles/lettre.tx", Letter);
+    string path = Letter();
     using var dialogs = new Dialogs(print => print.Controls.OfType<Button>().Single(b => b.Text == "OK").PerformClick());
     Editor.Run(new[] { path }, form =>
     {
@@ -255,7 +254,7 @@ public class WeldaTixMailPrintTests
     Host.Reset();
     Patient(42);
     Ini.IniWriteValue("EMail", "To", "ancien@localhost", Gidrech);
-    string path = Document(Host.C + "modeles/lettre.tx", Letter);
+    string path = Letter();
     var names = new System.Collections.Generic.Queue<string>(new[] { "bilan.tx", "bilan.rtf" });
     using var dialogs = new Dialogs(save => Choose(save, names.Dequeue()));
     Editor.Run(new[] { path }, form =>
