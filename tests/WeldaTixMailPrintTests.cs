@@ -25,6 +25,9 @@ public class WeldaTixMailPrintTests
     "<ps_patient_record><Num_Patient>42</Num_Patient><Prenom>Paul</Prenom><Nom>DURAND</Nom><Email>paul.durand@localhost</Email></ps_patient_record>" +
     "<ps_patient_record><Num_Patient>43</Num_Patient><Prenom>Marie</Prenom><Nom>MARTIN</Nom><Email>marie.martin@localhost</Email></ps_patient_record></clients>");
 
+  // The jobs sent to the printers (stubs/printer.sh).
+  static int Jobs() => Host.Run("lpstat", "-W all -o", out int _).Split('\n').Count(l => l.Length > 0);
+
   static Control Find(Form form, string name) => form.Controls.Find(name, true).Single();
 
   // The e-mail button, which is behind licence 77: its handler is run as the button runs it.
@@ -67,29 +70,39 @@ public class WeldaTixMailPrintTests
   }
 
   [Fact]
-  public void Email_Mailing_SendsOneMessageAPatient_WithTheirValues()
+  public void Email_Mailing_SendsOneMessageAPatient_WithTheirValues_AndTheLetterMergedForThem()
   {
     Host.Reset();
     TwoPatients();
     Ini.IniWriteValue("RECHERCHE", "MAIL", "1", Gidrech);
     using var sink = new SmtpSink();
     Ini.IniWriteValue("PS1", "PortSMTPRenrevoTxt", sink.Port.ToString(), Mail);
+    string path = Letter();
     bool addressed = true;
     using var dialogs = new Dialogs(mail =>
     {
       addressed = Find(mail, "textTo").Enabled;
       Find(mail, "textSubject").Text = "Bonjour «Prenom»";
       ((Button)Find(mail, "btnSend")).PerformClick();
-    });
-    Editor.Run(new string[0], form =>
+    }) { Answer = DialogResult.Yes };
+    Editor.Run(new[] { path }, form =>
     {
       Email(form);
+      Handler(form).IsDocumentDirty = false;
       form.Close();
     });
-    Assert.Equal("2 messages ont été envoyés.", Assert.Single(dialogs.Messages));
+    Assert.Equal(new[] { "Voulez-vous ajouter le document en cours en pièce-jointe ?", "2 messages ont été envoyés." }, dialogs.Messages);
     Assert.False(addressed);
     Assert.Equal(new[] { "paul.durand@localhost: Bonjour Paul", "marie.martin@localhost: Bonjour Marie" },
       sink.Messages.Select(m => m.Split('\n').Single(l => l.StartsWith("To: ")).Substring(4) + ": " + m.Split('\n').Single(l => l.StartsWith("Subject: ")).Substring(9)));
+    // The attachment, in base64 after its headers.
+    string Attached(string message)
+    {
+      string part = message.Substring(message.IndexOf(".pdf"));
+      part = part.Substring(part.IndexOf("\n\n") + 2);
+      return System.Text.Encoding.UTF8.GetString(Convert.FromBase64String(part.Substring(0, part.IndexOf("\n--")).Replace("\n", "")));
+    }
+    Assert.Equal(new[] { "Bonjour DURAND", "Bonjour MARTIN" }, sink.Messages.Select(m => System.Text.RegularExpressions.Regex.Match(Attached(m), "Bonjour \\w+").Value));
   }
 
   [Fact]
@@ -182,12 +195,13 @@ public class WeldaTixMailPrintTests
     Host.Reset();
     Patient(42);
     string path = Letter();
+    int jobs = Jobs();
     using var dialogs = new Dialogs();
     Editor.Run(new[] { path }, form =>
     {
       Click(form, "m_btnAppMenu_Print");
       Ui.Click(Ui.Get<Control>(form, "m_btnPrint"));
-      Assert.Equal(2, Editor.Text(form).PrintedPages);
+      Assert.Equal(jobs + 2, Jobs());
       Handler(form).IsDocumentDirty = false;
       form.Close();
     });
@@ -204,6 +218,7 @@ public class WeldaTixMailPrintTests
   {
     Host.Reset();
     string path = Letter();
+    int jobs = Jobs();
     string previewed = null;
     using var dialogs = new Dialogs(preview =>
     {
@@ -212,16 +227,15 @@ public class WeldaTixMailPrintTests
     });
     Editor.Run(new[] { path }, form =>
     {
-      var text = Editor.Text(form);
       Ui.Click(Ui.Get<Control>(form, "m_btnPrintPreview"));
       Assert.Equal("RenrevoText - " + path, previewed);
       Click(form, "m_btnPrintQuick");
       Key(form, Keys.Control | Keys.P);
-      Assert.Equal(2, text.PrintedPages);
+      Assert.Equal(jobs + 2, Jobs());
       Handler(form).DocumentAccessPermissions = TXTextControl.DocumentAccessPermissions.AllowExtractContents;
       Assert.False(Ui.Get<Control>(form, "m_btnAppMenu_Print").Enabled);
       Key(form, Keys.Control | Keys.P);
-      Assert.Equal(2, text.PrintedPages);
+      Assert.Equal(jobs + 2, Jobs());
       form.Close();
     });
     Assert.Empty(dialogs.Messages);
@@ -295,7 +309,8 @@ public class WeldaTixMailPrintTests
     string signed = File.ReadAllText(Host.C + "radio/42/autre/consentement_1 signé.pdf");
     Assert.Contains("Je soussigné DURAND", signed);
     Assert.Contains("MasterPassword=\"&lt;PDF_MASTER_PASSWORD&gt;\" Permissions=\"AllowLowLevelPrinting\"", signed);
-    Assert.Contains(@"FileName=""c:\reports\signature_patient.png""", signed);
+    // The signature is in the document, its file being gone.
+    Assert.Matches(@"<Image Name=""IMAGE_SIGNPATIENT2"" ID=""2"" FileName=""c:\\reports\\signature_patient.png"" [^>]* Data=""\w", signed);
     Assert.Contains("1=/c/radio\\42\\autre\\consentement_1 signé.pdf", string.Join("\n", Calls(1)));
     Assert.False(File.Exists(Host.C + "reports/signature_patient.png"));
   }

@@ -23,6 +23,7 @@ namespace WeldaTix
     {
         private const string IniPath = "C:\\gprofile\\Gestionemail.ini";
         private readonly MainFrm _mainfrm;
+        private readonly bool _isMergeNeeded;
         private readonly bool _isMailingActivated;
         private readonly int _nPat;
         private readonly string _session;
@@ -43,6 +44,7 @@ namespace WeldaTix
         public FormEmail(MainFrm mainfrm, bool isMergeNeeded, bool isMailingActivated, int nPat, string email)
         {
             _mainfrm = mainfrm;
+            _isMergeNeeded = isMergeNeeded;
             _isMailingActivated = isMailingActivated;
             _nPat = nPat;
             _nMail = mainfrm.m_fileHandler.m_nMail;
@@ -87,12 +89,13 @@ namespace WeldaTix
             listAttachments.Items.AddRange(Attachments().ToArray());
         }
 
-        // The files sent: those passed in, and the document when its attachment was accepted.
-        private List<string> Attachments()
+        // The files sent: those passed in, and the document when its attachment was accepted. In
+        // mail mode a document that needs a merge is sent merged with the record sent to.
+        private List<string> Attachments(DataRow record = null)
         {
             List<string> files = new List<string>(_attachedList);
             if (_isDocTtxAttachAllowed && _attachedFilename.Length > 0)
-                files.Add(_mainfrm.GetDocmentPrincipalName());
+                files.Add(record != null && _isMergeNeeded && _nMail == 1 ? _mainfrm.GetMergedDocumentName(record.Table.Rows.IndexOf(record)) : _mainfrm.GetDocmentPrincipalName());
             return files;
         }
 
@@ -153,7 +156,7 @@ namespace WeldaTix
                         if (textCc.Text.Trim().Length > 0) mail.CC.Add(textCc.Text.Trim());
                         mail.Subject = Merge(textSubject.Text, record);
                         mail.Body = Merge(textBody.Text, record) + (Read("PsInitial").Length > 0 ? "\r\n\r\n" + Read("PsInitial") : "");
-                        foreach (string file in Attachments())
+                        foreach (string file in Attachments(record))
                             mail.Attachments.Add(new Attachment(file));
                         smtp.Send(mail);
                     }

@@ -272,6 +272,20 @@ namespace WeldaTix
                 return m_originalFilePath + "\\" + m_originalFileName;
         }
 
+        // The document merged with one patient row of the data XML, as GetNextClient merges it
+        // for the mailing print, saved as a PDF numbered after the row in c:\tmp\sendfiles for
+        // that patient's e-mail.
+        public string GetMergedDocumentName(int row)
+        {
+            m_dsClients = new DataSet("clients");
+            m_dsClients.ReadXml(_DataBaseName);
+            documentRow = row;
+            GetNextClient();
+            string fileName = Path.GetFullPath("c:\\tmp\\sendfiles\\" + Path.GetFileNameWithoutExtension(m_originalFileName) + " " + (row + 1) + ".pdf");
+            ExportToDecidedFormat(fileName, DocType.PDF);
+            return fileName;
+        }
+
         // Description:
         //      Set wether the merge is needed
         private void GetMergeMailInfo(ref bool IsMergeNeeded, ref bool IsMailingActiavted, ref int nPat, ref string email)

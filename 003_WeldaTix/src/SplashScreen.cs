@@ -5,8 +5,8 @@ using System.Windows.Forms;
 namespace RenrevoSplashScreen
 {
     /// <summary>
-    /// The window shown while the editor starts. It stays at least the number of seconds asked
-    /// for, then closes when the main window asks it to.
+    /// The window shown while the editor starts. It stays the number of seconds asked for, then
+    /// goes by itself; the main window may ask it to go once that time is over.
     /// </summary>
     public static class SplashScreen
     {
@@ -27,26 +27,26 @@ namespace RenrevoSplashScreen
             };
             splash.Controls.Add(new Label { Text = Application.ProductName, Dock = DockStyle.Fill, TextAlign = ContentAlignment.MiddleCenter, Font = new Font(FontFamily.GenericSansSerif, 20F, FontStyle.Bold) });
             splash.Show();
+            var timer = new Timer { Interval = seconds * 1000 };
+            timer.Tick += (s, e) =>
+            {
+                timer.Dispose();
+                Close();
+            };
+            timer.Start();
         }
 
         public static void CloseForm()
         {
+            if (DateTime.Now >= closeAfter) Close();
+        }
+
+        // Disposed rather than closed: on Mono, Close does nothing while a modal dialog is open.
+        private static void Close()
+        {
             Form form = splash;
             splash = null;
-            if (form == null) return;
-            int wait = (int)(closeAfter - DateTime.Now).TotalMilliseconds;
-            if (wait <= 0)
-            {
-                form.Close();
-                return;
-            }
-            var timer = new Timer { Interval = wait };
-            timer.Tick += (s, e) =>
-            {
-                timer.Dispose();
-                form.Close();
-            };
-            timer.Start();
+            if (form != null) form.Dispose();
         }
     }
 }

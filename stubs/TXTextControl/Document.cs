@@ -227,7 +227,7 @@ namespace TXTextControl
         public int ExportFilterIndex { get; set; }
 
         /// <summary>
-        /// Setting a file that exists takes its size.
+        /// Setting a file that exists takes its size and its picture.
         /// </summary>
         public string FileName
         {
@@ -240,7 +240,10 @@ namespace TXTextControl
                     // Read through a file stream, which maps the backslashes of a Windows path.
                     using (var stream = System.IO.File.OpenRead(fileName))
                     using (System.Drawing.Image image = System.Drawing.Image.FromStream(stream))
+                    {
                         Size = image.Size;
+                        Data = new System.Drawing.Bitmap(image);
+                    }
                 }
             }
         }

@@ -161,8 +161,16 @@ namespace TXTextControl
         public void ResetContents()
         {
             Read(new XElement("Document"));
+            ClearHistory();
+        }
+
+        // A document loaded or reset starts with no undo and no redo.
+        private void ClearHistory()
+        {
             undo.Clear();
             redo.Clear();
+            OnPropertyChanged("CanUndo");
+            OnPropertyChanged("CanRedo");
         }
 
         private void ShowText()
@@ -289,9 +297,14 @@ namespace TXTextControl
                 Read(Parse(text), settings);
             settings.LoadedFile = path;
             settings.LoadedStreamType = streamType;
+            ClearHistory();
         }
 
-        public void Load(byte[] data, BinaryStreamType streamType) => Read(data);
+        public void Load(byte[] data, BinaryStreamType streamType)
+        {
+            Read(data);
+            ClearHistory();
+        }
 
         public void Save(string path, StreamType streamType, SaveSettings settings = null)
         {
@@ -437,7 +450,7 @@ namespace TXTextControl
                 new XAttribute("HorizontalScaling", image.HorizontalScaling), new XAttribute("VerticalScaling", image.VerticalScaling),
                 new XAttribute("X", image.Location.X), new XAttribute("Y", image.Location.Y),
                 new XAttribute("Width", image.Size.Width), new XAttribute("Height", image.Size.Height));
-            if (image.Data != null && image.FileName.Length == 0)
+            if (image.Data != null)
             {
                 using (var stream = new MemoryStream())
                 {
@@ -462,28 +475,20 @@ namespace TXTextControl
         }
 
         /// <summary>
-        /// Prints every page on the print document. Its controller is a preview controller, since
-        /// no printer is expected: the pages are drawn and go nowhere.
+        /// Prints every page on the print document, through its own controller: to its printer.
         /// </summary>
         public void Print(PrintDocument printDocument)
         {
             int page = 0;
-            printDocument.PrintController = new PreviewPrintController();
             printDocument.PrintPage += (s, e) =>
             {
                 Print(++page, e);
                 e.HasMorePages = page < Pages;
             };
             printDocument.Print();
-            PrintedPages += page;
         }
 
         public void Print(string documentName) => Print(new PrintDocument { DocumentName = documentName });
-
-        /// <summary>
-        /// The number of pages printed so far.
-        /// </summary>
-        public int PrintedPages { get; private set; }
 
         public void PrintPreview(string documentName)
         {

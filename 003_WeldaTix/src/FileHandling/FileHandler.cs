@@ -388,14 +388,14 @@ namespace WeldaTix.FileHandling
                 else if (image.Name.Contains("SCHEMA_DIAG") && image.FileName.Length <= 0)
                 {
                     // Schema images come from fixed paths and are used only when the file exists.
-                    if (File.Exists("c:\\reports\\nouveau_schéma_edl.png")) {
+                    if (File.Exists(Path.GetFullPath("c:\\reports\\nouveau_schéma_edl.png"))) {
                         if (!ChangeImageFileName(textControl, image, "c:\\reports\\nouveau_schéma_edl.png", false)) break;
                         if (image.FileName.Length <= 0) { image.FileName = "c:\\reports\\nouveau_schéma_edl.png"; }
                     }
                 }
                 else if (image.Name.Contains("SCHEMA_ACTU") && image.FileName.Length <= 0)
                 {
-                    if (File.Exists("c:\\reports\\nouveau_schéma_actuel.png"))
+                    if (File.Exists(Path.GetFullPath("c:\\reports\\nouveau_schéma_actuel.png")))
                     {
                         if (!ChangeImageFileName(textControl, image, "c:\\reports\\nouveau_schéma_actuel.png", false)) break;
                         if (image.FileName.Length <= 0) { image.FileName = "c:\\reports\\nouveau_schéma_actuel.png"; }
@@ -403,7 +403,7 @@ namespace WeldaTix.FileHandling
                 }
                 else if (image.Name.Contains("SCHEMA_PREV") && image.FileName.Length <= 0)
                 {
-                    if (File.Exists("c:\\reports\\nouveau_schéma_prévisionnel.png"))
+                    if (File.Exists(Path.GetFullPath("c:\\reports\\nouveau_schéma_prévisionnel.png")))
                     {
                         if (!ChangeImageFileName(textControl, image, "c:\\reports\\nouveau_schéma_prévisionnel.png", false)) break;
                         if (image.FileName.Length <= 0) { image.FileName = "c:\\reports\\nouveau_schéma_prévisionnel.png"; }
@@ -597,7 +597,7 @@ namespace WeldaTix.FileHandling
             string truePath = "";
             try
             {
-                if (File.Exists(path) == false)
+                if (File.Exists(Path.GetFullPath(path)) == false)
                 {
                     return truePath;
                 }

@@ -12,6 +12,15 @@ namespace WeldaTix.Properties
     {
         public static Settings Default { get; } = (Settings)Synchronized(new Settings());
 
+        // Mono writes a setting that was not set during the session as an empty value: each is
+        // set to its own value first, so that an unchanged setting keeps its default.
+        public override void Save()
+        {
+            foreach (SettingsProperty property in Properties)
+                this[property.Name] = this[property.Name];
+            base.Save();
+        }
+
         [UserScopedSetting, DefaultSettingValue("10")]
         public int RecentFilesMaxItemCount
         {
