@@ -6,6 +6,6 @@
 # as the opened record's window would: its handle in Hwnd.
 here=$(dirname "$(readlink -f "$0")")
 inf="$here/../tmp/agenda.inf"
-grep -E '^(Numpat|User|PatientName|NumItem|Module)=' "$inf" | tr '\n' ' ' >> "$here/CallGidPatient.calls"
+grep -aE '^(Numpat|User|PatientName|NumItem|Module)=' "$inf" | tr '\n' ' ' >> "$here/CallGidPatient.calls"
 echo >> "$here/CallGidPatient.calls"
 sed -i "s/^Hwnd=.*/Hwnd=$$/" "$inf"

@@ -274,13 +274,19 @@ public class ReportingDevisTests
   }
 
   [Theory]
-  [InlineData(0, "Liste des devis", 2)]
-  [InlineData(4, "Synthèse - Statut et prédominan", 3)]
+  [InlineData(0, "Liste des devis", 1)]
+  [InlineData(4, "Synthèse - Statut et prédominan", 2)]
   public void Export_WritesTheResultsAndTheCriteria(int synthese, string sheet, int rows)
   {
-    using var form = Start();
+    // A fourth quote, of no type, whose agreement runs late.
+    using var form = Start(before: () => Reporting.Sql("INSERT INTO devisinfo VALUES (4, 1, 1, 104, 1, 0, 20260401, 20260401, 20260401, 0, 'Détartrage', " +
+      "100, 0, 0, 0, 100, 100, to_tsvector('gid_dict', 'détartrage')); INSERT INTO financeinfo VALUES (3, 4, 2, 0, 20260410, 100, 0, 100, 100);"));
     if (synthese > 0) Synthese(form, synthese);
     Criterion(form, "textNumPS").Text = "1";
+    ((ComboBox)Criterion(form, "comboDevisType")).SelectedIndex = 0;
+    // The agreement's status is a criterion of the list, not of this synthese.
+    var agreement = (ComboBox)Criterion(form, "comboStatusEF");
+    if (agreement != null) agreement.SelectedIndex = 1;
     Reporting.Search(form);
     using var dialogs = new Dialogs(export =>
     {
@@ -292,8 +298,10 @@ public class ReportingDevisTests
     using var book = new XLWorkbook(file);
     Assert.Equal(sheet, book.Worksheet(1).Name);
     Assert.Equal(rows + 1, book.Worksheet(1).RowsUsed().Count());
-    Assert.Equal("N° du praticien", book.Worksheet("Critères de recherche").Cell(3, 1).GetString());
-    Assert.Equal("1", book.Worksheet("Critères de recherche").Cell(3, 2).GetString());
+    var criteria = book.Worksheet("Critères de recherche").RowsUsed().Skip(1).ToDictionary(r => r.Cell(1).GetString(), r => r.Cell(2).GetString());
+    Assert.Equal("1", criteria["N° du praticien"]);
+    Assert.Equal("Non renseigné", criteria["Prédominance"]);
+    if (agreement != null) Assert.Equal("En retard", criteria["Statut de l'entente"]);
   }
 
   [Fact]

@@ -204,13 +204,17 @@ public class ReportingPTTTTests
   }
 
   [Theory]
-  [InlineData(0, "Liste des PTTT", 2)]
-  [InlineData(3, "Synthèse - Statut et prédominan", 3)]
+  [InlineData(0, "Liste des PTTT", 1)]
+  [InlineData(3, "Synthèse - Statut et prédominan", 2)]
   public void Export_WritesTheResultsAndTheCriteria(int synthese, string sheet, int rows)
   {
     using var form = Start();
+    // A fourth plan, finished, of no type.
+    Reporting.Sql("INSERT INTO plantinfo VALUES (4, 204, 1, 1, 'Détartrage', 2, 0, 20260401, 20260401, 20260401, 100, 30, 0, 0, 0, 100, 100, " +
+      "to_tsvector('gid_dict', 'détartrage')); INSERT INTO plantprofit VALUES (4, 50, 20, 0, 0, 0, 30);");
     if (synthese > 0) Synthese(form, synthese);
     ((ListBox)Criterion(form, "listPTTStatus")).SetSelected(2, true);
+    ((ComboBox)Criterion(form, "comboPTTType")).SelectedIndex = 0;
     Reporting.Search(form);
     using var dialogs = new Dialogs(export =>
     {
@@ -221,7 +225,9 @@ public class ReportingPTTTTests
     using var book = new XLWorkbook(Assert.Single(Directory.GetFiles(Host.C + "tmp/Export", "Export test *.xlsx")));
     Assert.Equal(sheet, book.Worksheet(1).Name);
     Assert.Equal(rows + 1, book.Worksheet(1).RowsUsed().Count());
-    Assert.Equal("Terminé", book.Worksheet("Critères de recherche").RowsUsed().Single(r => r.Cell(1).GetString() == "Statut du plan").Cell(2).GetString());
+    var criteria = book.Worksheet("Critères de recherche").RowsUsed().Skip(1).ToDictionary(r => r.Cell(1).GetString(), r => r.Cell(2).GetString());
+    Assert.Equal("Terminé", criteria["Statut du plan"]);
+    Assert.Equal("Non renseigné", criteria["Prédominance"]);
   }
 
   [Fact]

@@ -1103,7 +1103,7 @@ namespace ReportingDevis
                       if (dType.value == nStatus)
                       {
                         if (nStatus == 0)
-                          sData += "Non renseigné;";
+                          sData = "Non renseigné";
                         else
                           sData = dType.name;
                         break;
@@ -1112,17 +1112,8 @@ namespace ReportingDevis
                   }
                   else if (gidControl.name == "comboStatusEF")
                   {
-                    foreach (Efstatus eStatus in _devisInfoObject.efStatus)
-                    {
-                      if (eStatus.value == nStatus)
-                      {
-                        if (nStatus == 0)
-                          sData += "Non renseigné;";
-                        else
-                          sData = eStatus.name;
-                        break;
-                      }
-                    }
+                    // The combo leaves out value 0: index n is efStatus[n + 1], as the query reads it.
+                    sData = _devisInfoObject.efStatus[nStatus + 1].name;
                   }
                 }
                 break;
@@ -1677,6 +1668,8 @@ namespace ReportingDevis
         for (int nPos = 0; nPos < maxRow; nPos++)
         {
           DataGridViewRow dgvRow = dataGridView1.Rows[_lstindex[nPos]];
+          // A style of its own: on Mono the rows share the row template's style.
+          dgvRow.DefaultCellStyle = new DataGridViewCellStyle(dgvRow.DefaultCellStyle);
           dgvRow.DefaultCellStyle.BackColor = color[nPos];
           dgvRow.DefaultCellStyle.ForeColor = Color.Black;
           dgvRow.DefaultCellStyle.Font = new System.Drawing.Font("Segoe UI Semibold", 13F, FontStyle.Bold, GraphicsUnit.Point);

@@ -420,6 +420,8 @@ namespace ReportingPTTT
                     // page, where page row k holds table row k because the copied row 0 takes slot
                     // 0 and Skip(1) fills the rest.
                     var dataGridViewRow = dataGridView1.Rows[_lstindex[i]];
+                    // A style of its own: on Mono the rows share the row template's style.
+                    dataGridViewRow.DefaultCellStyle = new DataGridViewCellStyle(dataGridViewRow.DefaultCellStyle);
                     dataGridViewRow.DefaultCellStyle.BackColor = rowColors[i];
                     dataGridViewRow.DefaultCellStyle.ForeColor = Color.Black;
                     dataGridViewRow.DefaultCellStyle.Font = new Font("Segoe UI Semibold", 13F, FontStyle.Bold);
@@ -2972,7 +2974,7 @@ namespace ReportingPTTT
                                         if (type.value == index)
                                         {
                                             if (index == 0)
-                                                condition += "Non renseigné;";
+                                                condition = "Non renseigné";
                                             else
                                                 condition = type.name;
                                             break;
@@ -3193,8 +3195,8 @@ namespace ReportingPTTT
         {
             _startRow += 100;
             _currentPage++;
-            // Next stops when the next page would begin at or past the last row. With 250 results,
-            // _startRow 201 gives 301, which is at least 250, so Next is disabled.
+            // With 251 rows, moving to start 201 gives 301 >= 251, which turns Next off on the last
+            // page.
             if ((_startRow + 100) >= _dataTable.Rows.Count)
                 btnNext.Enabled = false;
 
