@@ -16,8 +16,10 @@ public class UserPreferences
     private readonly string _path;
     private readonly IniFile _iniFile = new IniFile();
 
-    public double WindowWidth { get; set; } = 1200;
-    public double WindowHeight { get; set; } = 900;
+    // By default each program's designed window shows whole in its Windows frame: 004 and 005
+    // are 1655 wide, 002 is 991 high.
+    public double WindowWidth { get; set; } = 1672;
+    public double WindowHeight { get; set; } = 1031;
     public double WindowLeft { get; set; }
     public double WindowTop { get; set; }
     public FormWindowState WindowState { get; set; } = FormWindowState.Normal;

@@ -5,8 +5,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Threading;
 
-// A local SMTP server that accepts every message and keeps its raw text (HOST.md: no mail
-// server runs here).
+// A local SMTP server that accepts every message and keeps its raw text.
 public sealed class SmtpSink : IDisposable
 {
   public readonly List<string> Messages = new List<string>();

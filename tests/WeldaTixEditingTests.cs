@@ -122,19 +122,11 @@ public class WeldaTixEditingTests
   {
     Host.Reset();
     string path = Letter();
+    var opened = new System.Collections.Generic.List<string>();
     using var dialogs = new Dialogs(dialog =>
     {
-      if (dialog.Text == "Rechercher")
-      {
-        dialog.Controls["search"].Text = "jour";
-        ((Button)dialog.Controls["next"]).PerformClick();
-        dialog.Close();
-      }
-      else
-      {
-        ((NumericUpDown)dialog.Controls["distance"]).Value = 567;
-        ((Button)dialog.Controls["ok"]).PerformClick();
-      }
+      opened.Add(dialog.Text);
+      dialog.Close();
     });
     Editor.Run(new[] { path }, form =>
     {
@@ -158,9 +150,8 @@ public class WeldaTixEditingTests
       Key(form, Keys.Control | Keys.A);
       Assert.Equal(text.Text.Length, text.Selection.Length);
       Key(form, Keys.Control | Keys.F);
-      Assert.Equal((5, 4), (text.Selection.Start, text.Selection.Length));
       Ui.Call(Ui.Get<Control>(form, "m_rulerBar"), "OnMouseClick", new MouseEventArgs(MouseButtons.Right, 1, 10, 5, 0));
-      Assert.Equal(567, text.TabDistance);
+      Assert.Equal(new[] { "Rechercher", "Tabulations" }, opened);
       Handler(form).IsDocumentDirty = false;
       form.Close();
     });

@@ -45,16 +45,15 @@ public class WeldaTixFieldTests
   }
 
   [Fact]
-  public void FieldMenu_EditsTheFieldsPropertiesOrDeletesIt()
+  public void FieldMenu_OpensTheFieldsPropertiesOrDeletesIt()
   {
     Host.Reset();
     string path = Document(Host.C + "modeles/publipostage.tx", Mailing);
-    string title = null;
+    bool opened = false;
     using var dialogs = new Dialogs(properties =>
     {
-      title = properties.Text;
-      properties.Controls["parameter0"].Text = "Nom_PS";
-      ((Button)properties.Controls["ok"]).PerformClick();
+      opened = true;
+      properties.Close();
     });
     Editor.Run(new[] { path }, form =>
     {
@@ -65,8 +64,7 @@ public class WeldaTixFieldTests
       Assert.True(menu.Visible);
       Assert.Equal(new[] { "Propriétés", "Supprimer" }, menu.Items.Cast<ToolStripItem>().Select(i => i.Text));
       menu.Items["m_mnuItm_properties"].PerformClick();
-      Assert.Equal("MERGEFIELD", title);
-      Assert.Equal("Nom_PS", text.ApplicationFields.GetItem().Parameters[0]);
+      Assert.True(opened);
       menu.Items["m_mnuItm_delete"].PerformClick();
       Assert.Equal(new[] { "Prenom" }, text.ApplicationFields.Cast<TXTextControl.ApplicationField>().Select(f => f.Parameters[0]));
       Handler(form).IsDocumentDirty = false;

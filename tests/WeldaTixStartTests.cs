@@ -33,7 +33,7 @@ public class WeldaTixStartTests
   public void Start_WithADocument_OpensIt()
   {
     Host.Reset();
-    string path = Editor.Document(Host.C + "modeles/lettre.tx", "<Document><Text>Bonjour «Nom»</Text><TextField Start=\"9\" Length=\"5\" Name=\"Nom\" /></Document>");
+    string path = Editor.Letter();
     using var dialogs = new Dialogs();
     Editor.Run(new[] { path }, form =>
     {

@@ -18,11 +18,8 @@ namespace Florentis
         public bool Capture(string who, string why)
         {
             signer = who ?? "";
-            Reason = why ?? "";
             return true;
         }
-
-        public string Reason { get; private set; } = "";
 
         /// <summary>
         /// Writes the signature as a PNG of the given size, ink and background in BGR.

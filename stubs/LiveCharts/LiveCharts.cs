@@ -35,7 +35,6 @@ namespace LiveCharts
 
   public class ChartPoint
   {
-    public double X { get; set; }
     public double Y { get; set; }
   }
 

@@ -318,10 +318,8 @@ namespace TXTextControl
         public HeaderFooterType Type { get; }
         public TextFrameCollection TextFrames { get; } = new TextFrameCollection();
         public ImageCollection Images { get; } = new ImageCollection();
-        public bool IsActive { get; private set; }
-
-        public void Activate() => IsActive = true;
-        public void Deactivate() => IsActive = false;
+        public void Activate() { }
+        public void Deactivate() { }
     }
 
     public class HeaderFooterCollection : IEnumerable

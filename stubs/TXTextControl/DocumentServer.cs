@@ -46,14 +46,11 @@ namespace TXTextControl.DocumentServer.DataSources
     {
         public DataTableInfo MasterDataTableInfo { get; private set; }
 
-        public void LoadDataSet(DataSet dataSet) =>
-            MasterDataTableInfo = dataSet.Tables.Count > 0 ? new DataTableInfo(dataSet.Tables[0]) : null;
-
         public void LoadXmlFile(string path)
         {
             var dataSet = new DataSet();
             dataSet.ReadXml(path);
-            LoadDataSet(dataSet);
+            MasterDataTableInfo = dataSet.Tables.Count > 0 ? new DataTableInfo(dataSet.Tables[0]) : null;
         }
     }
 }

@@ -45,14 +45,7 @@ namespace TXTextControl
     /// </summary>
     public class DigitalSignature
     {
-        public DigitalSignature(string certificateFile, string password)
-        {
-            CertificateFile = certificateFile;
-            Password = password;
-        }
-
-        public string CertificateFile { get; }
-        public string Password { get; }
+        public DigitalSignature(string certificateFile, string password) { }
     }
 
     public class SaveSettings

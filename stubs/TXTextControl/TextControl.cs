@@ -277,13 +277,13 @@ namespace TXTextControl
         /// </summary>
         public void TabDialog()
         {
-            using (var dialog = new TabDialogForm(TabDistance))
+            using (var dialog = new TabDialogForm(tabDistance))
             {
-                if (dialog.ShowDialog(this) == DialogResult.OK) TabDistance = dialog.Distance;
+                if (dialog.ShowDialog(this) == DialogResult.OK) tabDistance = dialog.Distance;
             }
         }
 
-        public int TabDistance { get; set; } = 1134;
+        private int tabDistance = 1134;
 
         #region Load and save
 
