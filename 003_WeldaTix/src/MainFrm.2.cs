@@ -272,16 +272,15 @@ namespace WeldaTix
                 return m_originalFilePath + "\\" + m_originalFileName;
         }
 
-        // The document merged with one patient row of the data XML, as GetNextClient merges it
-        // for the mailing print, saved as a PDF numbered after the row in c:\tmp\sendfiles for
-        // that patient's e-mail.
-        public string GetMergedDocumentName(int row)
+        // The document merged with one patient row of the data XML already read, as GetNextClient
+        // merges it for the mailing print, saved as a PDF numbered after the row in
+        // c:\tmp\sendfiles for that patient's e-mail.
+        public string GetMergedDocumentName(DataRow record)
         {
-            m_dsClients = new DataSet("clients");
-            m_dsClients.ReadXml(_DataBaseName);
-            documentRow = row;
+            m_dsClients = record.Table.DataSet;
+            documentRow = record.Table.Rows.IndexOf(record);
             GetNextClient();
-            string fileName = Path.GetFullPath("c:\\tmp\\sendfiles\\" + Path.GetFileNameWithoutExtension(m_originalFileName) + " " + (row + 1) + ".pdf");
+            string fileName = Path.GetFullPath("c:\\tmp\\sendfiles\\" + Path.GetFileNameWithoutExtension(m_originalFileName) + " " + (documentRow + 1) + ".pdf");
             ExportToDecidedFormat(fileName, DocType.PDF);
             return fileName;
         }
