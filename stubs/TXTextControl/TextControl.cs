@@ -420,12 +420,15 @@ namespace TXTextControl
         private static XElement Write(TextControl control, SaveSettings settings = null)
         {
             var document = WritePart("Document", control.Body);
+            // A saved file holds its images; the in-memory copies (undo, merge previews) refer to
+            // the images' files, which the session keeps.
+            bool embed = settings != null;
             if (settings != null && (settings.UserPassword.Length > 0 || settings.MasterPassword.Length > 0 || settings.DocumentAccessPermissions != DocumentAccessPermissions.AllowAll))
                 document.Add(new XElement("Security", new XAttribute("UserPassword", settings.UserPassword), new XAttribute("MasterPassword", settings.MasterPassword),
                     new XAttribute("Permissions", settings.DocumentAccessPermissions)));
-            document.Add(control.Images.Items.Select(WriteImage), control.TextFrames.Items.Select(WriteFrame),
+            document.Add(control.Images.Items.Select(i => WriteImage(i, embed)), control.TextFrames.Items.Select(WriteFrame),
                 control.Sections.Current.HeadersAndFooters.Items.Select(h => new XElement("HeaderFooter", new XAttribute("Type", h.Type),
-                    h.TextFrames.Items.Select(WriteFrame), h.Images.Items.Select(WriteImage))));
+                    h.TextFrames.Items.Select(WriteFrame), h.Images.Items.Select(i => WriteImage(i, embed)))));
             return document;
         }
 
@@ -444,13 +447,13 @@ namespace TXTextControl
             return element;
         }
 
-        private static XElement WriteImage(Image image)
+        private static XElement WriteImage(Image image, bool embed)
         {
             var element = new XElement("Image", new XAttribute("Name", image.Name), new XAttribute("ID", image.ID), new XAttribute("FileName", image.FileName),
                 new XAttribute("HorizontalScaling", image.HorizontalScaling), new XAttribute("VerticalScaling", image.VerticalScaling),
                 new XAttribute("X", image.Location.X), new XAttribute("Y", image.Location.Y),
                 new XAttribute("Width", image.Size.Width), new XAttribute("Height", image.Size.Height));
-            if (image.Data != null)
+            if (image.Data != null && (embed || image.FileName.Length == 0))
             {
                 using (var stream = new MemoryStream())
                 {
