@@ -39,7 +39,7 @@ public class GalvaVoTests : IDisposable
     Ini.IniWriteValue("UserPreferences", "WindowWidth", "1000", Host.Prefs("GalvaVo"));
     Ini.IniWriteValue("UserPreferences", "WindowHeight", "800", Host.Prefs("GalvaVo"));
     using var form = Start();
-    Assert.Equal(new Size(999, 799), form.Size);
+    Assert.Equal(new Size(1000, 800), form.Size);
     Assert.Equal(new[] { "7.1", "7.2" }, Ui.Get<ComboBox>(form, "cmbVersion").Items.Cast<string>());
     Assert.Equal("7.2", Ui.Get<ComboBox>(form, "cmbVersion").Text);
     Assert.Equal(new[] { "PS 1", "PS 2" }, Ui.Get<ComboBox>(form, "cmbNumPs").Items.Cast<string>());

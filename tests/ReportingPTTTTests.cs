@@ -193,6 +193,22 @@ public class ReportingPTTTTests
   }
 
   [Fact]
+  public void Model_WithACheckBox_ChecksItFromItsSavedValue()
+  {
+    Host.Reset();
+    Reporting.Rows("ptt.sql");
+    File.WriteAllText(Models + "PTTList/Urgents.json", File.ReadAllText(Models + "PTTList/Liste des PTT.json")
+      .Replace("\"ComboInfo\"", "\"CheckInfo\": [{\"name\": \"checkUrgent\", \"text\": \"Urgent\", \"column\": 0, \"row\": 16}], \"ComboInfo\"")
+      .Replace("\"gidcontrols\": [", "\"gidcontrols\": [{\"name\": \"checkUrgent\", \"title\": \"Urgent\", \"controltype\": 4, \"searchvalue\": \"1\"},"));
+    File.WriteAllText(Models + "LastUsedModel.json", "{ \"pttList\": [ \"Urgents\", \"Liste des PTT\" ] }");
+    using var form = Reporting.Start<MainForm>("1", "1");
+    var box = (CheckBox)Criterion(form, "checkUrgent");
+    Assert.True(box.Checked);
+    box.Checked = false;
+    Assert.Equal(4, Reporting.Search(form).Rows.Count);
+  }
+
+  [Fact]
   public void SaveModel_WithAForbiddenCharacter_IsRefused()
   {
     using var form = Start();

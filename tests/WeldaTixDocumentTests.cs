@@ -12,13 +12,18 @@ public class WeldaTixDocumentTests
   static readonly IniFile Ini = new IniFile();
 
   // A patient folder of the X-ray program: the photo, a panoramic with its attributes and tag,
-  // and the thumbnails the image chooser shows.
+  // two radiographs, and the thumbnails the image chooser shows.
   static void Radio()
   {
     Picture(Host.C + "radio/42/Vignette/Big/photo.jpg", 300, 400);
     Picture(Host.C + "radio/42/pano/pan3.bmp", 2000, 1000);
     Picture(Host.C + "radio/42/pano/pan3.jpg", 2000, 1000);
     Picture(Host.C + "radio/42/Vignette/pan3.jpg", 200, 100);
+    foreach (string dig in new[] { "dig1.jpg", "dig2.jpg" })
+    {
+      Picture(Host.C + "radio/42/" + dig, 400, 200);
+      Picture(Host.C + "radio/42/Vignette/" + dig, 200, 100);
+    }
     File.WriteAllText(Host.C + "radio/42/pano/pan3.doc", "[ATTRIBUTS]\nKVp=70\nmA=10\nDAP_GyCm2=0.12\nDate=12-03-24\n[TAG_GROUPS]\nGROUPE1=TAG_IMAGE\n");
   }
 
@@ -30,7 +35,7 @@ public class WeldaTixDocumentTests
     Radio();
     string path = Document(Host.C + "modeles/compte rendu.tx", "<Document>" +
       Fields("«Monsieur_etc» «Nom», né le «Ne_le», «Age» ans. Le «datetime_4». Pano «kvp» kV «ma» mA «dap» du «date_pano»") +
-      Placeholder("IMAGE_PHOTO1", 1, 300, 400) + Placeholder("LAST_PANO2", 2) + Placeholder("IMAGE_PANO3", 3) + Placeholder("TAG_IMAGE4", 4) +
+      Placeholder("IMAGE_PHOTO1", 1, 300, 400) + Placeholder("LAST_PANO2", 2) + Placeholder("IMAGE_PANO3", 3) + Placeholder("TAG_IMAGE4", 4) + Placeholder("IMAGE_RADIO5", 5) + Placeholder("IMAGE_RADIO6", 6) +
       "<TextFrame Name=\"cadre\">" + Fields("«Prenom»") + "</TextFrame>" +
       "<HeaderFooter Type=\"Header\"><TextFrame Name=\"entete\">" + Fields("«Nom_PS»") + "</TextFrame></HeaderFooter></Document>");
     string chosen = null;
@@ -38,7 +43,7 @@ public class WeldaTixDocumentTests
     {
       var images = (ListView)choose.Controls["m_listImages"];
       chosen = string.Join(";", images.Items.Cast<ListViewItem>().Select(i => i.Text));
-      images.Items[0].Checked = true;
+      foreach (ListViewItem image in images.Items) image.Checked = true;
       ((Button)choose.Controls.Find("btnOk", true)[0]).PerformClick();
     });
     Editor.Run(new[] { path }, form =>
@@ -49,12 +54,13 @@ public class WeldaTixDocumentTests
       Assert.Equal("Paul", text.TextFrames.Cast<TXTextControl.TextFrame>().Single().TextFields.Cast<TXTextControl.TextField>().Single().Text);
       var header = text.Sections.GetItem().HeadersAndFooters.GetItem(TXTextControl.HeaderFooterType.Header);
       Assert.Equal("Dr Martin Dupont", header.TextFrames.Cast<TXTextControl.TextFrame>().Single().TextFields.Cast<TXTextControl.TextField>().Single().Text);
-      Assert.Equal("pan3.jpg", chosen);
+      Assert.Equal("dig1.jpg;dig2.jpg;pan3.jpg", chosen);
       var images = text.Images.Cast<TXTextControl.Image>().ToDictionary(i => i.Name, i => i.FileName);
       Assert.Equal(@"c:\tmp\photo.jpg", images["IMAGE_PHOTO1"]);
       Assert.Equal(@"c:\tmp\pan3.bmp", images["LAST_PANO2"]);
       Assert.Equal(@"c:\tmp\pan3.jpg", images["IMAGE_PANO3"]);
       Assert.Equal(@"c:\tmp\pan3.bmp", images["TAG_IMAGE4"]);
+      Assert.Equal((@"c:\tmp\dig1.jpg", @"c:\tmp\dig2.jpg"), (images["IMAGE_RADIO5"], images["IMAGE_RADIO6"]));
       Assert.Equal(new System.Drawing.Size(300, 400), System.Drawing.Image.FromFile(Host.C + "tmp/photo.jpg").Size);
       // The merged letter is a new document of the patient.
       Assert.Equal("", Handler(form).DocumentFileName);
@@ -90,11 +96,17 @@ public class WeldaTixDocumentTests
   {
     Host.Reset();
     string path = Letter();
-    using var dialogs = new Dialogs { Answer = DialogResult.No };
+    using var dialogs = new Dialogs { Answer = DialogResult.Yes };
     Editor.Run(new[] { path }, form =>
     {
       Editor.Text(form).Selection.Text = "Note. ";
       Assert.Equal("RenrevoText*", form.Text);
+      // Saving fails, the letter's folder being gone: the changes stay.
+      Directory.Move(Host.C + "modeles", Host.C + "tmp/modeles");
+      Click(form, "m_btnAppMenu_New");
+      Assert.Equal("Note. Bonjour «Nom»", Editor.Text(form).Text);
+      Directory.Move(Host.C + "tmp/modeles", Host.C + "modeles");
+      dialogs.Answer = DialogResult.No;
       Click(form, "m_btnAppMenu_New");
       Assert.Equal("Enregistrer les modifications de lettre.tx ?", dialogs.Last);
       Assert.Equal("", Editor.Text(form).Text);

@@ -248,9 +248,16 @@ public class WeldaTixMailPrintTests
     TwoPatients();
     Ini.IniWriteValue("RECHERCHE", "MAIL", "1", Gidrech);
     string path = Letter();
-    using var dialogs = new Dialogs(print => print.Controls.OfType<Button>().Single(b => b.Text == "OK").PerformClick());
+    // The first print is cancelled in its dialog, the second one printed.
+    int prints = 0;
+    using var dialogs = new Dialogs(print =>
+    {
+      string button = prints++ == 0 ? "Cancel" : "OK";
+      print.Controls.OfType<Button>().Single(b => b.Text == button).PerformClick();
+    });
     Editor.Run(new[] { path }, form =>
     {
+      Click(form, "m_btnAppMenu_Print");
       Click(form, "m_btnAppMenu_Print");
       form.Close();
     });
@@ -303,9 +310,16 @@ public class WeldaTixMailPrintTests
       Assert.True(form._isDocumentSigned);
       Assert.Equal(@"c:\reports\signature_patient_para.png", Editor.Text(form).Images.GetItem(1).FileName);
       Assert.Equal(new System.Drawing.Size(200, 100), Editor.Text(form).Images.GetItem(1).Size);
+      // A file standing where the patient's "autre" folder goes fails the save: the signed letter
+      // stays open, and the next save stores it.
+      Directory.CreateDirectory(Host.C + "radio/42");
+      File.WriteAllText(Host.C + "radio/42/autre", "");
       Ui.Call(form, "DoPatientSignature");
+      Assert.True(form.Visible);
+      Assert.Single(dialogs.Messages);
+      File.Delete(Host.C + "radio/42/autre");
+      Click(form, "m_btnAppMenu_Save");
     });
-    Assert.Empty(dialogs.Messages);
     string signed = File.ReadAllText(Host.C + "radio/42/autre/consentement_1 signé.pdf");
     Assert.Contains("Je soussigné DURAND", signed);
     Assert.Contains("MasterPassword=\"&lt;PDF_MASTER_PASSWORD&gt;\" Permissions=\"AllowLowLevelPrinting\"", signed);

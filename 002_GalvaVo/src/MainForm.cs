@@ -43,6 +43,7 @@ namespace GalvaVo
         // Event handler on form loading
         private void MainForm_Load(object sender, EventArgs e)
         {
+            Size = new Size((int)_userPrefs.WindowWidth, (int)_userPrefs.WindowHeight);
             string assemblyPath = AssemblyDirectory();
             if (assemblyPath.Length < 3)
             {
@@ -376,6 +377,7 @@ namespace GalvaVo
             Pen p = new Pen(Color.FromArgb(80, 80, 80));
             var rect = panel.DisplayRectangle;
             e.Graphics.DrawLine(p, rect.Left, rect.Bottom - 2, rect.Right, rect.Bottom - 2);
+            p.Dispose();
         }
 
         private void titleLayoutPanel_CellPaint(object sender, TableLayoutCellPaintEventArgs e)
@@ -385,6 +387,7 @@ namespace GalvaVo
                 Pen p = new Pen(Color.FromArgb(80, 80, 80));
                 var rect = e.CellBounds;
                 e.Graphics.DrawLine(p, rect.Left, rect.Bottom - 2, rect.Right, rect.Bottom - 2);
+                p.Dispose();
             }
         }
 
@@ -395,6 +398,7 @@ namespace GalvaVo
                 Pen p = new Pen(Color.FromArgb(80, 80, 80));
                 var rect = e.CellBounds;
                 e.Graphics.DrawLine(p, rect.Left, rect.Bottom - 2, rect.Right, rect.Bottom - 2);
+                p.Dispose();
             }
         }
 
@@ -412,6 +416,7 @@ namespace GalvaVo
                 {
                     e.Graphics.DrawLine(p, rect.Left, rect.Top + 10, rect.Right, rect.Top + 10);
                 }
+                p.Dispose();
             }
         }
 

@@ -716,6 +716,7 @@ namespace WeldaTix
             {
                 textCommonFolder.Text = saveDlg.SelectedPath;
             }
+            saveDlg.Dispose();
         }
 
 }

@@ -305,7 +305,10 @@ namespace WeldaTix
 			else
 			{
 				// deactivate the panel
+				m_fldNav.ResetBlockHighlighting();
+				m_fldNav.Dispose();
 				m_fldNav = null;
+				m_textControl.HideSelection = true;
 				m_splitContainer.Panel2Collapsed = true;
 				m_splitContainer.Panel2.Controls.Clear();
 			}

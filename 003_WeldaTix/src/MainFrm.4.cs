@@ -736,8 +736,7 @@ namespace WeldaTix
 
         private void BtnAppMenu_Open_Click(object sender, EventArgs e)
         {
-            m_fileHandler.Open("", false);
-            if (m_fileHandler.m_nNumPat > 0 && m_fileHandler.m_nMail == 0)
+            if (m_fileHandler.Open("", false) && m_fileHandler.m_nNumPat > 0 && m_fileHandler.m_nMail == 0)
             {
                 fusionerLeDocMenuItem_Click(null, null);
             }
@@ -900,6 +899,10 @@ namespace WeldaTix
                     mailPatients.Close();
                     RunTheProgram("1", "", "");
                 }
+            }
+            else if (m_nCorrespondant == 0)
+            {
+                mailPatients.Close();
             }
         }
 

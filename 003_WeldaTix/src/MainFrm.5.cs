@@ -202,8 +202,7 @@ namespace WeldaTix
 
         private void OpenDroppedDocument()
         {
-            m_fileHandler.Open(m_dragDropHandler.FileName, false);
-            if ((m_fileHandler.m_nNumPat > 0) && (m_fileHandler.m_nMail == 0))
+            if (m_fileHandler.Open(m_dragDropHandler.FileName, false) && (m_fileHandler.m_nNumPat > 0) && (m_fileHandler.m_nMail == 0))
             {
                 fusionerLeDocMenuItem_Click(null, null);
             }

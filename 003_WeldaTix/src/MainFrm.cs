@@ -425,9 +425,13 @@ namespace WeldaTix
 
 
             // The control's size is in twips, 20 per point. 240 gives 12, and integer division
-            // turns 230 into 11.
-            Font font = new Font(fontName, fontSize/20, fs);
-            WeldaTix.Properties.Settings.Default.LastUsedFont = font;
+            // turns 230 into 11. A selection of mixed fonts gives size 0 or no name, and the last
+            // font kept stays.
+            if (fontSize / 20 > 0 && !string.IsNullOrEmpty(fontName))
+            {
+                Font font = new Font(fontName, fontSize/20, fs);
+                WeldaTix.Properties.Settings.Default.LastUsedFont = font;
+            }
             //Save recently used files list
             WeldaTix.Properties.Settings.Default.RecentFiles = m_fileHandler.RecentFiles;
             WeldaTix.Properties.Settings.Default.Save();

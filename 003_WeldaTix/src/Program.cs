@@ -77,6 +77,7 @@ namespace WeldaTix
         private static void 
         OnUnhandledException(object sender, System.Threading.ThreadExceptionEventArgs e)
         {
+            MessageBox.Show("OnUnhandledException : " + e.Exception.Message);
         }
 
     }

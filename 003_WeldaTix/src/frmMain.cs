@@ -253,9 +253,10 @@ namespace WeldaTix
                     }
                 }
 
-                // ExportToDecidedFormat shows its own errors and does not rethrow, so the path
-                // below is listed whether or not the file was written.
-                ExportToDecidedFormat(createDirPath, docFormat);
+                // ExportToDecidedFormat shows its own errors and does not rethrow; a file that
+                // was not written is not listed.
+                if (!ExportToDecidedFormat(createDirPath, docFormat))
+                    return;
 
                 byte[] arrDc = System.Text.Encoding.UTF7.GetBytes(createDirPath);
                 createDirPath = System.Text.Encoding.UTF7.GetString(arrDc);
@@ -340,7 +341,7 @@ namespace WeldaTix
             return type;
         }
 
-        public void ExportToDecidedFormat(string fileName, DocType docFormat)
+        public bool ExportToDecidedFormat(string fileName, DocType docFormat)
         {
             try
             {
@@ -356,7 +357,9 @@ namespace WeldaTix
             catch (Exception e)
             {
                 MessageBox.Show(e.Message);
+                return false;
             }
+            return true;
         }
 
         #endregion

@@ -874,9 +874,11 @@ namespace ReportingDevis
               if (gidControl.searchvalue.Length > 0)
               {
                 int nIndex = Convert.ToInt32(gidControl.searchvalue);
-                // Only "1" checks the box; "0" leaves it as it is.
+                // "1" checks the box, any other value clears it.
                 if (nIndex == 1)
                   chkBox.Checked = true;
+                else
+                  chkBox.Checked = false;
               }
               else
                 chkBox.Checked = false;
@@ -1762,6 +1764,7 @@ namespace ReportingDevis
       process.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
       process.Start();
       process.WaitForExit();
+      process.Dispose();
       // An empty Hwnd after the run brings up the message asking to open the patient record
       // program.
       iniFilePath = myINI.IniReadValue("Patient_info", "Hwnd", iniFilePath);
@@ -2417,9 +2420,10 @@ namespace ReportingDevis
       }
       graphChart.ResumeLayout(true);
       graphChart.Refresh();
-      // Need to be refreshed
+      // Need to be refreshed: one pixel less, then the size back
       var size = Size;
       Size = new Size(size.Width-1, size.Height-1);
+      Size = size;
     }
     /// <summary>
     /// Maps a status value to its series. Unknown values go to series 0.
@@ -2490,9 +2494,10 @@ namespace ReportingDevis
       }
       graphChart.ResumeLayout(true);
       graphChart.Refresh();
-      // Need to be refreshed
+      // Need to be refreshed: one pixel less, then the size back
       var size = Size;
       Size = new Size(size.Width - 1, size.Height - 1);
+      Size = size;
     }
     /// <summary>
     /// Fires both for the radio losing the check and for the one gaining it; only the checked one
@@ -2581,6 +2586,7 @@ namespace ReportingDevis
         Rectangle newRec = e.CellBounds;
         e.Graphics.DrawLine(selectPen, newRec.Left, newRec.Top, newRec.Right, newRec.Top);
         e.Graphics.DrawLine(selectPen, newRec.Left, (newRec.Bottom - 2), newRec.Right, (newRec.Bottom - 2));
+        selectPen.Dispose();
       }
     }
     private void searchTableLayoutPanel_CellPaint(object sender, TableLayoutCellPaintEventArgs e)
@@ -2591,6 +2597,7 @@ namespace ReportingDevis
         Pen selectPen = new Pen(Color.FromArgb(80, 80, 80));
         Rectangle newRec = e.CellBounds;
         e.Graphics.DrawLine(selectPen, newRec.Left, (newRec.Bottom - 10), newRec.Right, (newRec.Bottom - 10));
+        selectPen.Dispose();
       }
     }
     /// <summary>
@@ -3170,6 +3177,8 @@ namespace ReportingDevis
       // The agreement filters are hidden while "no agreement" is checked, and "agreement: yes" is
       // unchecked, keeping the two exclusive.
       GidControls.GCRadioButton radioBtn = sender as GidControls.GCRadioButton;
+      // A check box of the model holds its criterion only.
+      if (radioBtn == null) return;
       searchTableLayoutPanel.Controls["labelStatusEF"].Visible = !radioBtn.Checked;
       searchTableLayoutPanel.Controls["labelSoldeEFMin"].Visible = !radioBtn.Checked;
       searchTableLayoutPanel.Controls["labelSoldeEFMax"].Visible = !radioBtn.Checked;
@@ -3186,6 +3195,7 @@ namespace ReportingDevis
     private void checkEFYes_CheckedChanged(object sender, EventArgs e)
     {
       GidControls.GCRadioButton radioBtn = sender as GidControls.GCRadioButton;
+      if (radioBtn == null) return;
       if (radioBtn.Checked)
       {
         GidControls.GCRadioButton radioEFNo = searchTableLayoutPanel.Controls["checkEFNo"] as GidControls.GCRadioButton;

@@ -545,6 +545,7 @@ namespace ReportingPTTT
             // WaitForExit blocks the UI thread until the helper process ends.
             pfile.Start();
             pfile.WaitForExit();
+            pfile.Dispose();
 
             // iniFilePath is reused here to hold the Hwnd value read back, not a path.
             iniFilePath = iniFile.IniReadValue("Patient_info", "Hwnd", iniFilePath);
@@ -1276,10 +1277,11 @@ namespace ReportingPTTT
 
             graphChart.ResumeLayout(true);
             graphChart.Refresh();
-            // Shrinking the form by one pixel forces a resize pass, which makes the hosted chart
-            // redraw with the new values.
+            // Shrinking the form by one pixel, then restoring it, forces a resize pass, which makes
+            // the hosted chart redraw with the new values.
             var formSize = Size;
             Size = new Size(formSize.Width - 1, formSize.Height - 1);
+            Size = formSize;
         }
 
         /// <summary>
@@ -1371,6 +1373,7 @@ namespace ReportingPTTT
             graphChart.Refresh();
             var formSize = Size;
             Size = new Size(formSize.Width - 1, formSize.Height - 1);
+            Size = formSize;
         }
 
         public string GetConnectionString()
@@ -2307,6 +2310,8 @@ namespace ReportingPTTT
                             {
                                 if (Convert.ToInt32(gidControl.searchvalue) == 1)
                                     chkButton.Checked = true;
+                                else
+                                    chkButton.Checked = false;
                             }
                             else
                             {
@@ -3277,6 +3282,9 @@ namespace ReportingPTTT
         private void checkEFNo_CheckedChanged(object sender, EventArgs e)
         {
             GCRadioButton radCheck = sender as GCRadioButton;
+            // A check box of the model holds its criterion only.
+            if (radCheck == null)
+                return;
             searchTableLayoutPanel.Controls["labelStatusEF"].Visible = !radCheck.Checked;
             searchTableLayoutPanel.Controls["labelSoldeEFMin"].Visible = !radCheck.Checked;
             searchTableLayoutPanel.Controls["labelSoldeEFMax"].Visible = !radCheck.Checked;
@@ -3294,6 +3302,8 @@ namespace ReportingPTTT
         private void checkEFYes_CheckedChanged(object sender, EventArgs e)
         {
             GCRadioButton radCheck = sender as GCRadioButton;
+            if (radCheck == null)
+                return;
 
             if (radCheck.Checked)
             {
@@ -3450,6 +3460,7 @@ namespace ReportingPTTT
                 Rectangle rectBounds = e.CellBounds;
                 e.Graphics.DrawLine(borderPen, rectBounds.Left, rectBounds.Top, rectBounds.Right, rectBounds.Top);
                 e.Graphics.DrawLine(borderPen, rectBounds.Left, rectBounds.Bottom - 2, rectBounds.Right, rectBounds.Bottom - 2);
+                borderPen.Dispose();
             }
         }
 
@@ -3463,6 +3474,7 @@ namespace ReportingPTTT
                 Pen borderPen = new Pen(Color.FromArgb(80, 80, 80));
                 Rectangle rectBounds = e.CellBounds;
                 e.Graphics.DrawLine(borderPen, rectBounds.Left, rectBounds.Bottom - 10, rectBounds.Right, rectBounds.Bottom - 10);
+                borderPen.Dispose();
             }
         }
 

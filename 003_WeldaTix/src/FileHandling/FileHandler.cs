@@ -293,7 +293,7 @@ namespace WeldaTix.FileHandling
                 {
                     TXTextControl.Image image = textControl.Images.GetItem(img.ID);
                     if (image == null) { break; }
-                    if (image.Name.Contains("IMAGE_RADIO") && name.Contains(strSubPath + "\\DIG"))
+                    if (image.Name.Contains("IMAGE_RADIO") && name.Contains(strSubPath + "\\DIG") && image.FileName.Length <= 0)
                     {
                         ChangeImageFileName(textControl, image, fileName, false);
                         break;
@@ -585,7 +585,7 @@ namespace WeldaTix.FileHandling
 
         /// <summary>
         /// Returns the path of a JPEG copy scaled down to fit nWidth x nHeight. Returns "" when the
-        /// source does not exist or when reading fails before the output path is set. Images that
+        /// source does not exist or when reading or writing fails. Images that
         /// already fit are copied at full size and are never enlarged.
         /// </summary>
         public static string ResizeJpg(string path, int nWidth, int nHeight)
@@ -644,6 +644,7 @@ namespace WeldaTix.FileHandling
             {
                 string strR = exc.Message;
                 MessageBox.Show(strR);
+                truePath = "";
             }
             return truePath;
         }
@@ -1179,9 +1180,9 @@ namespace WeldaTix.FileHandling
 
                 AddRecentFile(m_documentFileName);
             }
-            // A signed patient document ends the editing session, and the form closes after the
-            // save.
-            if (m_nNumPat>0 && MainForm._isDocumentSigned)
+            // A signed patient document ends the editing session, and the form closes once it is
+            // saved.
+            if (m_nNumPat>0 && MainForm._isDocumentSigned && !string.IsNullOrEmpty(saveSettings.SavedFile))
             {
                 this.MainForm.Close();
             }
@@ -1372,8 +1373,8 @@ namespace WeldaTix.FileHandling
         #region MessageBox Method
 
         /// <summary>
-        /// Returns false only when the user cancels, or chooses to save and the document still has
-        /// no name afterwards. No discards the changes and continues.
+        /// Returns false only when the user cancels, or chooses to save and the document is still
+        /// unsaved afterwards. No discards the changes and continues.
         /// </summary>
         public bool HandleUnsavedChanges()
         {
@@ -1392,7 +1393,7 @@ namespace WeldaTix.FileHandling
                         Save();
 
                         // Benutzer hat beim speichern abgebrochen
-                        if (string.IsNullOrEmpty(m_documentFileName))
+                        if (IsDocumentDirty)
                         {
                             return false;
                         }
