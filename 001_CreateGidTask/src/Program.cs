@@ -86,15 +86,14 @@ namespace CreateGidTask
         XmlNamespaceManager ns = new XmlNamespaceManager(doc.NameTable);
         ns.AddNamespace("Tk", "http://schemas.microsoft.com/windows/2004/02/mit/task");
 
-        XmlNode rootNode = doc.DocumentElement;
-        XmlNode exportClinicNode = rootNode.SelectSingleNode("/Tk:Task/Tk:RegistrationInfo/Tk:Date", ns);
+        XmlNode registrationDateNode = doc.SelectSingleNode("/Tk:Task/Tk:RegistrationInfo/Tk:Date", ns);
         DateTime now = DateTime.Now;
         // The "zzz" offset records local time with its UTC offset, e.g.
         // "2024-03-10T14:05:09+01:00".
         string newValue = $"{now:yyyy-MM-ddTHH:mm:sszzz}";
         // SelectSingleNode returns null when a node is absent; the assignment then throws and the
         // catch skips saving and re-registering.
-        exportClinicNode.InnerText = newValue;
+        registrationDateNode.InnerText = newValue;
         DateTime target = now.AddDays(1);
         XmlNode dateNode = doc.SelectSingleNode("/Tk:Task/Tk:Triggers/Tk:CalendarTrigger/Tk:StartBoundary", ns);
         // Only the date comes from tomorrow; the time is the literal 02:00:00 with no offset, so
@@ -131,20 +130,19 @@ namespace CreateGidTask
         XmlNamespaceManager ns = new XmlNamespaceManager(doc.NameTable);
         ns.AddNamespace("Tk", "http://schemas.microsoft.com/windows/2004/02/mit/task");
 
-        XmlNode rootNode = doc.DocumentElement;
-        XmlNode cmdLineNode = rootNode.SelectSingleNode("/Tk:Task/Tk:RegistrationInfo/Tk:Date", ns);
+        XmlNode registrationDateNode = doc.SelectSingleNode("/Tk:Task/Tk:RegistrationInfo/Tk:Date", ns);
         DateTime now = DateTime.Now;
         string newValue = $"{now:yyyy-MM-ddTHH:mm:sszzz}";
-        cmdLineNode.InnerText = newValue;
+        registrationDateNode.InnerText = newValue;
         DateTime target = now.AddDays(1);
         XmlNode dateNode = doc.SelectSingleNode("/Tk:Task/Tk:Triggers/Tk:CalendarTrigger/Tk:StartBoundary", ns);
         // Same as the export task but at 05:00 the next morning.
         string strNewDate = $"{target:yyyy-MM-ddT05:00:00}";
         dateNode.InnerText = strNewDate;
 
-        XmlNode exportClinicNode = doc.SelectSingleNode("/Tk:Task/Tk:Actions/Tk:Exec/Tk:Command", ns);
+        XmlNode cmdLineNode = doc.SelectSingleNode("/Tk:Task/Tk:Actions/Tk:Exec/Tk:Command", ns);
         string newCommand = $"{_cmdLine}wingid\\Net6.0\\Programs\\GidProgramUpdater.exe";
-        exportClinicNode.InnerText = newCommand;
+        cmdLineNode.InnerText = newCommand;
         doc.Save(fileName);
 
         LaunchGidUpdateProcess();
@@ -161,33 +159,33 @@ namespace CreateGidTask
     {
       try
       {
-        Process procSchedulerOld = new Process();
+        Process procScheduler = new Process();
         string exeApp = "c:\\windows\\system32\\schtasks.exe";
         // The task is deleted first so that /Create does not fail on an existing name; /F skips
         // the confirmation prompt.
         string args = "/Delete /TN \"GidUpdate_Task\" /F";
         // The "runas" verb takes effect only with UseShellExecute set to true, and it asks for
         // elevation each time.
-        procSchedulerOld.StartInfo.Verb = "runas";
-        procSchedulerOld.StartInfo.FileName = exeApp;
-        procSchedulerOld.StartInfo.Arguments = args;
-        procSchedulerOld.StartInfo.UseShellExecute = true;
-        procSchedulerOld.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
-        procSchedulerOld.Start();
+        procScheduler.StartInfo.Verb = "runas";
+        procScheduler.StartInfo.FileName = exeApp;
+        procScheduler.StartInfo.Arguments = args;
+        procScheduler.StartInfo.UseShellExecute = true;
+        procScheduler.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
+        procScheduler.Start();
         // Waiting makes the delete finish before the create starts; the exit code is not checked,
         // so a failed delete does not stop the create.
-        procSchedulerOld.WaitForExit();
+        procScheduler.WaitForExit();
 
         // The prefix already ends with a backslash, so this path carries a doubled one before
         // "wingid".
         args = $"/Create /TN \"GidUpdate_Task\" /XML \"{_cmdLine.Replace("\"", "")}\\wingid\\datas\\Gidupdate_Task.xml\" ";
-        procSchedulerOld.StartInfo.Verb = "runas";
-        procSchedulerOld.StartInfo.FileName = exeApp;
-        procSchedulerOld.StartInfo.Arguments = args;
-        procSchedulerOld.StartInfo.UseShellExecute = true;
-        procSchedulerOld.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
-        procSchedulerOld.Start();
-        procSchedulerOld.WaitForExit();
+        procScheduler.StartInfo.Verb = "runas";
+        procScheduler.StartInfo.FileName = exeApp;
+        procScheduler.StartInfo.Arguments = args;
+        procScheduler.StartInfo.UseShellExecute = true;
+        procScheduler.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
+        procScheduler.Start();
+        procScheduler.WaitForExit();
       }
       catch (Exception ex)
       {
@@ -200,25 +198,25 @@ namespace CreateGidTask
     {
       try
       {
-        Process procSchedulerOld = new Process();
+        Process procScheduler = new Process();
         string exeApp = "c:\\windows\\system32\\schtasks.exe";
         string args = "/Delete /TN \"Export_CliniqueDB\" /F";
-        procSchedulerOld.StartInfo.Verb = "runas";
-        procSchedulerOld.StartInfo.FileName = exeApp;
-        procSchedulerOld.StartInfo.Arguments = args;
-        procSchedulerOld.StartInfo.UseShellExecute = true;
-        procSchedulerOld.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
-        procSchedulerOld.Start();
-        procSchedulerOld.WaitForExit();
+        procScheduler.StartInfo.Verb = "runas";
+        procScheduler.StartInfo.FileName = exeApp;
+        procScheduler.StartInfo.Arguments = args;
+        procScheduler.StartInfo.UseShellExecute = true;
+        procScheduler.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
+        procScheduler.Start();
+        procScheduler.WaitForExit();
 
         args = $"/Create /TN \"Export_CliniqueDB\" /XML \"{_cmdLine.Replace("\"", "")}\\wingid\\datas\\Export_CliniqueDB.xml\" ";
-        procSchedulerOld.StartInfo.Verb = "runas";
-        procSchedulerOld.StartInfo.FileName = exeApp;
-        procSchedulerOld.StartInfo.Arguments = args;
-        procSchedulerOld.StartInfo.UseShellExecute = true;
-        procSchedulerOld.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
-        procSchedulerOld.Start();
-        procSchedulerOld.WaitForExit();
+        procScheduler.StartInfo.Verb = "runas";
+        procScheduler.StartInfo.FileName = exeApp;
+        procScheduler.StartInfo.Arguments = args;
+        procScheduler.StartInfo.UseShellExecute = true;
+        procScheduler.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
+        procScheduler.Start();
+        procScheduler.WaitForExit();
       }
       catch (Exception ex)
       {
