@@ -255,7 +255,7 @@ namespace GalvaVo
             _doRefresh = true;
         }
 
-        private string GetAnsiOldNamei()
+        private string GetAnsiOldName()
         {
             // Let us get the bytes we want to convert...
             Encoding uniencd = Encoding.Default;
@@ -465,8 +465,8 @@ namespace GalvaVo
                     UpdateGidOptions();
                 }
 
-                string S = _psName.ToLower();
-                if (S.StartsWith("docteur ") || S.StartsWith("dr "))
+                string s = _psName.ToLower();
+                if (s.StartsWith("docteur ") || s.StartsWith("dr "))
                 {
                     labelPsName.Text = "Cabinet dentaire du " + _psName;
                 }
@@ -485,9 +485,9 @@ namespace GalvaVo
 
             switch (cmbConfig.SelectedIndex)
             {
-                case 0: _licenceInfoObj.licencetype_gid = 1600; break;
-                case 1: _licenceInfoObj.licencetype_gid = 1500; break;
-                case 2: _licenceInfoObj.licencetype_gid = 1400; break;
+                case 0: _licenceInfoObj.licencetype_gid = (int)LicenceType.Essentiel; break;
+                case 1: _licenceInfoObj.licencetype_gid = (int)LicenceType.Pro; break;
+                case 2: _licenceInfoObj.licencetype_gid = (int)LicenceType.Expert; break;
                 default: return;
             }
             UpdateGidOptions();
@@ -816,10 +816,10 @@ namespace GalvaVo
                     byte[] ansibytes = Encoding.Convert(uniencd, ansiencd, bytes);
                     wName.Write(ansibytes);
 
-                    appName = tbPsLName.Text.Trim(); ;
+                    appName = tbPsLName.Text.Trim();
                     _iniFileHandler.IniWriteValue("EntetePS", "Lastname_Ps", appName, keyPath);
 
-                    appName = tbPsFName.Text.Trim(); ;
+                    appName = tbPsFName.Text.Trim();
                     _iniFileHandler.IniWriteValue("EntetePS", "Firstname_Ps", appName, keyPath);
                 }
 
@@ -881,7 +881,7 @@ namespace GalvaVo
                     val++;
                     s = $"{val}";
                     _iniFileHandler.IniWriteValue(appName, "nb", s, keyPath);
-                    _iniFileHandler.IniWriteValue(appName, $"nom{s}", GetAnsiOldNamei(), keyPath);
+                    _iniFileHandler.IniWriteValue(appName, $"nom{s}", GetAnsiOldName(), keyPath);
                     strDate = $"{curDate:yyyyMMdd}";
                     _iniFileHandler.IniWriteValue(appName, $"fin{s}", strDate, keyPath);
                     curDate = curDate.AddYears(-2);
