@@ -95,7 +95,7 @@ namespace WeldaTix
         {
             List<string> files = new List<string>(_attachedList);
             if (_isDocTtxAttachAllowed && _attachedFilename.Length > 0)
-                files.Add(record != null && _isMergeNeeded && _nMail == 1 ? _mainfrm.GetMergedDocumentName(record) : _mainfrm.GetDocmentPrincipalName());
+                files.Add(record != null && _isMergeNeeded && _nMail == 1 ? _mainfrm.GetMergedDocumentName(record) : _mainfrm.GetDocumentPrincipalName());
             return files;
         }
 

@@ -42,7 +42,7 @@ namespace WeldaTix
 		private System.ComponentModel.IContainer components = null;
 		private System.Windows.Forms.Label label13;
 		public System.Windows.Forms.TextBox textCommonFolder;
-		private System.Windows.Forms.Button button1;
+		private System.Windows.Forms.Button btnCommonFolder;
 		private MainFrm _mainfrm;
 		private FormEmail _emailfrm;
         /// <summary>
@@ -308,7 +308,7 @@ namespace WeldaTix
             this.label12 = new System.Windows.Forms.Label();
             this.label13 = new System.Windows.Forms.Label();
             this.textCommonFolder = new System.Windows.Forms.TextBox();
-            this.button1 = new System.Windows.Forms.Button();
+            this.btnCommonFolder = new System.Windows.Forms.Button();
             this.SuspendLayout();
             // 
             // label1
@@ -587,22 +587,22 @@ namespace WeldaTix
             this.textCommonFolder.Size = new System.Drawing.Size(253, 23);
             this.textCommonFolder.TabIndex = 30;
             // 
-            // button1
+            // btnCommonFolder
             // 
-            this.button1.Location = new System.Drawing.Point(585, 502);
-            this.button1.Name = "button1";
-            this.button1.Size = new System.Drawing.Size(38, 23);
-            this.button1.TabIndex = 31;
-            this.button1.Text = "...";
-            this.button1.UseVisualStyleBackColor = true;
-            this.button1.Click += new System.EventHandler(this.button1_Click);
+            this.btnCommonFolder.Location = new System.Drawing.Point(585, 502);
+            this.btnCommonFolder.Name = "btnCommonFolder";
+            this.btnCommonFolder.Size = new System.Drawing.Size(38, 23);
+            this.btnCommonFolder.TabIndex = 31;
+            this.btnCommonFolder.Text = "...";
+            this.btnCommonFolder.UseVisualStyleBackColor = true;
+            this.btnCommonFolder.Click += new System.EventHandler(this.btnCommonFolder_Click);
             // 
             // FormParameter
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(7F, 15F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(625, 595);
-            this.Controls.Add(this.button1);
+            this.Controls.Add(this.btnCommonFolder);
             this.Controls.Add(this.textCommonFolder);
             this.Controls.Add(this.label13);
             this.Controls.Add(this.label12);
@@ -707,16 +707,16 @@ namespace WeldaTix
 			}
 		}
 
-        private void button1_Click(object sender, EventArgs e)
+        private void btnCommonFolder_Click(object sender, EventArgs e)
         {
-            FolderBrowserDialog saveDlg = new FolderBrowserDialog();
-            saveDlg.ShowNewFolderButton = false; //interdire la création d'un nouveau dossier            
-            saveDlg.SelectedPath = textCommonFolder.Text;
-            if (saveDlg.ShowDialog(this) == DialogResult.OK)
+            FolderBrowserDialog folderDlg = new FolderBrowserDialog();
+            folderDlg.ShowNewFolderButton = false; //interdire la création d'un nouveau dossier            
+            folderDlg.SelectedPath = textCommonFolder.Text;
+            if (folderDlg.ShowDialog(this) == DialogResult.OK)
             {
-                textCommonFolder.Text = saveDlg.SelectedPath;
+                textCommonFolder.Text = folderDlg.SelectedPath;
             }
-            saveDlg.Dispose();
+            folderDlg.Dispose();
         }
 
 }

@@ -66,7 +66,7 @@ namespace WeldaTix
                 }
 
             }
-            catch (Exception ex)
+            catch (Exception)
             {
             }
 

@@ -176,8 +176,8 @@ namespace WeldaTix
 
             // Only the exact text "False" under Execution/Allow blocks e-mail while the patient
             // records are updated.
-            string altXLAllow = iniFileHandler.IniReadValue("Execution", "Allow", "C:\\\\gprofile\\\\Gidrech.ini");
-            if (altXLAllow == "False")
+            string executionAllow = iniFileHandler.IniReadValue("Execution", "Allow", "C:\\\\gprofile\\\\Gidrech.ini");
+            if (executionAllow == "False")
             {
                 MessageBox.Show("La mise à jour du dossier des patients est en cours d'exécution.\nVeuillez patienter !", "Avertissement", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return;
@@ -207,7 +207,7 @@ namespace WeldaTix
             }
 
             bool IsMergeNeeded = false;
-            bool IsMailingActiavted = false;
+            bool IsMailingActivated = false;
             int nPat = 0;
             string email = "";
 
@@ -218,7 +218,7 @@ namespace WeldaTix
 
             if ((m_fileHandler.m_nNumPat > 0) || (m_fileHandler.m_nMail == 1))
             {
-                GetMergeMailInfo(ref IsMergeNeeded, ref IsMailingActiavted, ref nPat, ref email);
+                GetMergeMailInfo(ref IsMergeNeeded, ref IsMailingActivated, ref nPat, ref email);
                 // A merge only goes into an attached document, so declining the attachment turns
                 // it off whatever fields the document holds.
                 if (r != DialogResult.Yes)
@@ -231,7 +231,7 @@ namespace WeldaTix
             FormEmail m;
             try
             {
-                m = new FormEmail(this, IsMergeNeeded, IsMailingActiavted, nPat, email);
+                m = new FormEmail(this, IsMergeNeeded, IsMailingActivated, nPat, email);
                 m._tmpAttachedFilename = "";
             }
             catch (Exception e)
@@ -264,7 +264,7 @@ namespace WeldaTix
 
 
 
-        public string GetDocmentPrincipalName()
+        public string GetDocumentPrincipalName()
         {
             if (m_fileHandler.DocumentFileName != "")
                 return m_fileHandler.DocumentFileName;
@@ -287,7 +287,7 @@ namespace WeldaTix
 
         // Description:
         //      Set wether the merge is needed
-        private void GetMergeMailInfo(ref bool IsMergeNeeded, ref bool IsMailingActiavted, ref int nPat, ref string email)
+        private void GetMergeMailInfo(ref bool IsMergeNeeded, ref bool IsMailingActivated, ref int nPat, ref string email)
         {
             // Preset from the handler; overwritten below when the data holds exactly one record.
             if (m_fileHandler.m_nNumPat > 0)
@@ -314,7 +314,7 @@ namespace WeldaTix
             }
             else if (inputClientsDataSet.Tables[i].Rows.Count > 1)
             {
-                IsMailingActiavted = true;
+                IsMailingActivated = true;
             }
 
             TXTextControl.Section m_section = m_textControl.Sections.GetItem();
@@ -882,19 +882,19 @@ namespace WeldaTix
 
             string pathparam = string.Format("{0}fparams.ini", m_fileHandler.m_UserPath);
 
-            string TborrowParam = iniFileHandler.IniReadValue("Signature", "EnableErrorMessage", pathparam);
+            string enableErrorMessage = iniFileHandler.IniReadValue("Signature", "EnableErrorMessage", pathparam);
             string sError = string.Empty;
-            int i_TborrowParam = 0;
+            int nReportErrors = 0;
 
             // A missing or non-numeric EnableErrorMessage counts as 0; only 1 enables error
             // reporting.
-            if (int.TryParse(TborrowParam, out i_TborrowParam))
-                i_TborrowParam = Convert.ToInt32(TborrowParam);
+            if (int.TryParse(enableErrorMessage, out nReportErrors))
+                nReportErrors = Convert.ToInt32(enableErrorMessage);
             
-            bool ReportType = i_TborrowParam == 1 ? true : false;
+            bool bReportErrors = nReportErrors == 1 ? true : false;
 
             // Images are replaced only when the capture call returns true.
-            if (CallWacomSignAPI(ReportType, ref sError,2))
+            if (CallWacomSignAPI(bReportErrors, ref sError,2))
             {
                 foreach (TXTextControl.Image im in m_textControl.Images)
                 {

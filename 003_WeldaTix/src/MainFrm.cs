@@ -24,8 +24,7 @@ namespace WeldaTix
         {
             // Red goes in the low byte and blue in the high byte, and alpha is dropped. R=0x12,
             // G=0x34, B=0x56 gives 0x563412.
-            int bgrValue = color.B << 16 | color.G << 8 | color.R;
-            return bgrValue;
+            return color.B << 16 | color.G << 8 | color.R;
         }
         public MainFrm(string[] Args)
 		{
@@ -34,7 +33,7 @@ namespace WeldaTix
 
 			// Create the FileHandler and set the text control that will handle the files.
 			m_fileHandler = new WeldaTix.FileHandling.FileHandler(this, m_textControl);
-			DeserializeJason();
+			DeserializeJson();
             if (Args.Length > 0)
             {
                 //Shell extention, need to detect when txt file is opened from outlook to send it by email
@@ -83,7 +82,7 @@ namespace WeldaTix
         /// Reads the image placeholder sizes and tag groups that UpdateJsonImageInfo writes, from
         /// the drive of the current directory.
         /// </summary>
-        private void DeserializeJason()
+        private void DeserializeJson()
         {
             string szJsonPath = Directory.GetCurrentDirectory().Substring(0, 1) + ":\\wingid\\datas\\imagetaginfo1.json";
             m_fileHandler.m_jsonObject = File.Exists(Path.GetFullPath(szJsonPath))
@@ -118,9 +117,6 @@ namespace WeldaTix
             {
                 MessageBox.Show("Vous ne pouvez pas insérer un champ de fusion dans un champ déjà existant !");
                 //Try to position next to the field, not inside it....
-                int p = m_textControl.InputPosition.TextPosition;
-                int page = m_textControl.InputPosition.Page;
-                int l = m_textControl.Lines.Count;
                 if (m_textControl.TextFields.GetItem() != null)
                 {
                     index = m_textControl.TextFields.GetItem().Start;
@@ -141,9 +137,9 @@ namespace WeldaTix
         private void GetOtherImages()
         {
             TXTextControl.Image img = new TXTextControl.Image();
-            System.Windows.Forms.OpenFileDialog OpenFileDialog = new System.Windows.Forms.OpenFileDialog();
-            OpenFileDialog.Filter = "Fichiers d'images (*.bmp, *.jpg, *.png, *.gif, *.tiff)|*.bmp;*.jpg;*.png;*.gif;*.tiff";
-            OpenFileDialog.FilterIndex = 1;
+            System.Windows.Forms.OpenFileDialog openFileDialog = new System.Windows.Forms.OpenFileDialog();
+            openFileDialog.Filter = "Fichiers d'images (*.bmp, *.jpg, *.png, *.gif, *.tiff)|*.bmp;*.jpg;*.png;*.gif;*.tiff";
+            openFileDialog.FilterIndex = 1;
             string startPath = Environment.GetFolderPath(Environment.SpecialFolder.MyPictures);
             // In clinic mode the document's last folder name is appended to the X-ray path. A
             // document in "...\1234" opens the dialog at m_RadioPatientPath + "\1234".
@@ -156,13 +152,13 @@ namespace WeldaTix
             else if(m_fileHandler.m_nNumPat > 0)
                 startPath = m_fileHandler.m_RadioPatientPath;
             
-            OpenFileDialog.InitialDirectory = startPath;
-            OpenFileDialog.Multiselect = false;
-            if (OpenFileDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+            openFileDialog.InitialDirectory = startPath;
+            openFileDialog.Multiselect = false;
+            if (openFileDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
                 // The bitmap is opened only to read its size. It is disposed at once so the file
                 // is not kept locked while the control loads it.
-                var bmp = new System.Drawing.Bitmap(OpenFileDialog.FileName);
+                var bmp = new System.Drawing.Bitmap(openFileDialog.FileName);
                 int nWidth = bmp.Width;
                 int nHeight = bmp.Height;
                 bmp.Dispose();
@@ -171,7 +167,7 @@ namespace WeldaTix
                 int newWidth = 200;
               
 
-                img.FileName = OpenFileDialog.FileName;
+                img.FileName = openFileDialog.FileName;
 
                 img.ID = 0;
                 
@@ -219,8 +215,6 @@ namespace WeldaTix
             }
 
             // get resource stream (for embedded images)
-            var assembly = Assembly.GetExecutingAssembly();
-            var resourceNames = assembly.GetManifestResourceNames();
             // If the resource is missing the cast gives null and no placeholder is inserted.
             System.IO.UnmanagedMemoryStream stream = Assembly.GetExecutingAssembly().GetManifestResourceStream(
                 "WeldaTix.Resources.ImageBigplaceholder.emf") as UnmanagedMemoryStream;
@@ -271,12 +265,12 @@ namespace WeldaTix
                 {
                     // Worked example: width 55 gives 55 * 56.7 / 6240 * 100 = 49.98, rounded to
                     // 50. Height 40 gives 40 * 56.7 / 4440 * 100 = 51.08, rounded to 51.
-                    double result =
-                        (double)item.width * 56.7 / 6240 * 100;
-                    double result2 =
-                        (double)item.height * 56.7 / 4440 * 100;
-                    horzRes = Convert.ToInt32(Math.Round(result, 0, MidpointRounding.AwayFromZero));
-                    vertRes = Convert.ToInt32(Math.Round(result2, 0, MidpointRounding.AwayFromZero));
+                    double horzPercent =
+                        item.width * 56.7 / 6240 * 100;
+                    double vertPercent =
+                        item.height * 56.7 / 4440 * 100;
+                    horzRes = Convert.ToInt32(Math.Round(horzPercent, 0, MidpointRounding.AwayFromZero));
+                    vertRes = Convert.ToInt32(Math.Round(vertPercent, 0, MidpointRounding.AwayFromZero));
                     return true;
                 }
             }
@@ -449,8 +443,7 @@ namespace WeldaTix
             // so a path from the file dialog matches one built with '\\'. Only the patient folder
             // itself or its "\AUTRE" X-ray folder qualify, not subfolders.
             string folder = Path.GetDirectoryName(saveFileName.Replace('\\', '/')).Replace('\\', '/').ToUpper();
-            string getext = Path.GetExtension(saveFileName);
-            string ext = getext.ToUpper();
+            string ext = Path.GetExtension(saveFileName).ToUpper();
             string pat = m_fileHandler.m_PatientPath.Replace('\\', '/').ToUpper();
             string patext = (m_fileHandler.m_RadioPatientPath + "\\AUTRE").Replace('\\', '/').ToUpper();
             bool textdoc = false;
@@ -494,9 +487,9 @@ namespace WeldaTix
             // The tool is expected on the drive of the patient path. "D:\patients" gives
             // "D:\wingid\UpdateClinic.exe". The patient path must be at least three characters
             // long.
-            string ProgramPath = m_fileHandler.m_PatientPath.Substring(0, 3) + @"wingid\UpdateClinic.exe";
+            string programPath = m_fileHandler.m_PatientPath.Substring(0, 3) + @"wingid\UpdateClinic.exe";
             Process process = new Process();
-            process.StartInfo.FileName = ProgramPath;
+            process.StartInfo.FileName = programPath;
             process.StartInfo.Arguments = argProg;
             process.StartInfo.UseShellExecute = true;
             process.Start();

@@ -45,7 +45,7 @@ namespace WeldaTix.FileHandling
         /// <summary>
         /// Placeholder counts per ImageOrder, filled by IsImagesToMerge.
         /// </summary>
-        public List<int> m_NbImgesToMerge = new List<int>();
+        public List<int> m_NbImagesToMerge = new List<int>();
         /// <summary>
         /// Parallel to m_lstTagNames: the same index pairs an image path with the tag value
         /// recorded for it.
@@ -86,7 +86,7 @@ namespace WeldaTix.FileHandling
             for (i = 0; i < m_nMaxImageOrder; i++)
             {
                 m_lastFileNames[i] = "";
-                m_NbImgesToMerge[i] = 0;
+                m_NbImagesToMerge[i] = 0;
             }
             m_lstTaggedFileNames.Clear();
             m_lstTagNames.Clear();
@@ -207,18 +207,18 @@ namespace WeldaTix.FileHandling
             bool bIsimagesToBeMerged = false;
             for (int i=0;i<m_nMaxImageOrder;i++)
             {
-                m_NbImgesToMerge[i] = 0;
+                m_NbImagesToMerge[i] = 0;
             }
             //cliniques
             foreach (TXTextControl.Image img in textControl.Images)
             {
                 // The first matching token wins, so a name holding two tokens counts only once.
-                if (img.Name.Contains("IMAGE_RADIO")) { m_NbImgesToMerge[(int)ImageOrder.Radio]++; }
-                else if (img.Name.Contains("IMAGE_IMAGE")) { m_NbImgesToMerge[(int)ImageOrder.Image]++; }
-                else if (img.Name.Contains("IMAGE_PANO")) { m_NbImgesToMerge[(int)ImageOrder.Pano]++; }
-                else if (img.Name.Contains("IMAGE_DOC")) { m_NbImgesToMerge[(int)ImageOrder.Document]++; }
-                else if (img.Name.Contains("IMAGE_CEPHALO")) { m_NbImgesToMerge[(int)ImageOrder.Cephalo]++; }
-                else if (img.Name.Contains("IMAGE_VIDE")) { m_NbImgesToMerge[(int)ImageOrder.Vide]++; }
+                if (img.Name.Contains("IMAGE_RADIO")) { m_NbImagesToMerge[(int)ImageOrder.Radio]++; }
+                else if (img.Name.Contains("IMAGE_IMAGE")) { m_NbImagesToMerge[(int)ImageOrder.Image]++; }
+                else if (img.Name.Contains("IMAGE_PANO")) { m_NbImagesToMerge[(int)ImageOrder.Pano]++; }
+                else if (img.Name.Contains("IMAGE_DOC")) { m_NbImagesToMerge[(int)ImageOrder.Document]++; }
+                else if (img.Name.Contains("IMAGE_CEPHALO")) { m_NbImagesToMerge[(int)ImageOrder.Cephalo]++; }
+                else if (img.Name.Contains("IMAGE_VIDE")) { m_NbImagesToMerge[(int)ImageOrder.Vide]++; }
             }
             string strMsg = "Veuillez sélectionner ";
             // Indexed by ImageOrder, so the entries must stay in that order. Each ends with a
@@ -226,9 +226,9 @@ namespace WeldaTix.FileHandling
             string[] strTypes = { " Radio(s),"," Image(s),"," Pano(s),"," Document(s),"," Céphalo(s),", "Photo(s)," ,"","" , " Autres image(s),"};
             for (int i=0;i<m_nMaxImageOrder;i++)
             {
-                if (m_NbImgesToMerge[i]>0)
+                if (m_NbImagesToMerge[i]>0)
                 {
-                    strMsg += m_NbImgesToMerge[i].ToString() + strTypes[i];
+                    strMsg += m_NbImagesToMerge[i].ToString() + strTypes[i];
                     bIsimagesToBeMerged = true;
                 }
             }
@@ -577,8 +577,7 @@ namespace WeldaTix.FileHandling
             }
             catch (Exception exc)
             {
-                string strR = exc.Message;
-                MessageBox.Show(strR);
+                MessageBox.Show(exc.Message);
             }
             return true;
         }
@@ -590,9 +589,9 @@ namespace WeldaTix.FileHandling
         /// </summary>
         public static string ResizeJpg(string path, int nWidth, int nHeight)
         {
-            double nMaxWidth = (double)nWidth;
-            double nMaxHeight = (double)nHeight;
-            double d1 = 1;
+            double nMaxWidth = nWidth;
+            double nMaxHeight = nHeight;
+            double scale = 1;
             //resize images
             string truePath = "";
             try
@@ -606,8 +605,8 @@ namespace WeldaTix.FileHandling
                 using (FileStream stream = File.OpenRead(path))
                 using (System.Drawing.Image img = System.Drawing.Image.FromStream(stream))
                 {
-                    double imageWidth = img.Width * d1;
-                    double imageHeight = img.Height * d1;
+                    double imageWidth = img.Width * scale;
+                    double imageHeight = img.Height * scale;
                     // The factor drops by 0.01 until both sides fit, so the result lies within one
                     // percent step of the largest fit. Example: 2000 x 1500 into 1000 x 1000 stops
                     // near 0.5, giving about 1000 x 750. With a zero or negative box the factor
@@ -615,9 +614,9 @@ namespace WeldaTix.FileHandling
                     // is returned.
                     while (imageWidth > nMaxWidth || imageHeight > nMaxHeight)
                     {
-                        d1 -= (double)0.01;
-                        imageWidth = img.Width * d1;
-                        imageHeight = img.Height * d1;
+                        scale -= 0.01;
+                        imageWidth = img.Width * scale;
+                        imageHeight = img.Height * scale;
                     }
                     using (Bitmap resImage = new Bitmap((int)imageWidth, (int)imageHeight))
                     {
@@ -642,8 +641,7 @@ namespace WeldaTix.FileHandling
             }
             catch (Exception exc)
             {
-                string strR = exc.Message;
-                MessageBox.Show(strR);
+                MessageBox.Show(exc.Message);
                 truePath = "";
             }
             return truePath;
@@ -651,7 +649,7 @@ namespace WeldaTix.FileHandling
         #region Konstruktor
 
         /// <summary>
-        /// Sizes m_lastFileNames and m_NbImgesToMerge to m_nMaxImageOrder entries; the other
+        /// Sizes m_lastFileNames and m_NbImagesToMerge to m_nMaxImageOrder entries; the other
         /// methods index them by ImageOrder without adding.
         /// </summary>
         public FileHandler(MainFrm mainForm, TXTextControl.TextControl textControl)
@@ -671,7 +669,7 @@ namespace WeldaTix.FileHandling
             for (int i = 0; i < m_nMaxImageOrder; i++)
             {
                 m_lastFileNames.Add("");
-                m_NbImgesToMerge.Add(0);
+                m_NbImagesToMerge.Add(0);
             }
         }
 
@@ -775,7 +773,7 @@ namespace WeldaTix.FileHandling
                     var oFileDialog = new OpenFileDialog();
                     oFileDialog.Filter = "TX-Modèle|*.tx|RichText Format|*.rtf|Document Word|*.doc|Document Wordx|*.docx|Fichier HTM|*.htm|Fichier HTML|*.html|Fichier PDF|*.pdf|Fichier texte|*.txt";
                     oFileDialog.FilterIndex = 1;
-                    oFileDialog.InitialDirectory = (m_nNumPat > 0) ? m_PatientPath : m_ModelePath; ;
+                    oFileDialog.InitialDirectory = (m_nNumPat > 0) ? m_PatientPath : m_ModelePath;
 
                     if (oFileDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                     {
@@ -1298,7 +1296,7 @@ namespace WeldaTix.FileHandling
                 // Patient PDFs default to the autre folder beside the patient images, other
                 // patient files to the patient folder, and templates to the template folder. The
                 // folder is created when missing.
-                oFileDialog.InitialDirectory = (m_nNumPat>0) ? (streamType == StreamType.AdobePDF? m_RadioPatientPath + "\\autre": m_PatientPath) : m_ModelePath; ;
+                oFileDialog.InitialDirectory = (m_nNumPat>0) ? (streamType == StreamType.AdobePDF? m_RadioPatientPath + "\\autre": m_PatientPath) : m_ModelePath;
                 if (!System.IO.Directory.Exists(oFileDialog.InitialDirectory))
                 {
                     System.IO.Directory.CreateDirectory(oFileDialog.InitialDirectory);
@@ -1309,8 +1307,7 @@ namespace WeldaTix.FileHandling
                 {
                     fileName = oFileDialog.FileName;
                     var fileExtension = System.IO.Path.GetExtension(fileName);
-                    var ttt = fileExtension.ToTXStreamType();
-                    m_textControl.Save(fileName, ttt, saveSettings);
+                    m_textControl.Save(fileName, fileExtension.ToTXStreamType(), saveSettings);
                     if (m_nNumPat > 0)
                     {
                         MainForm.CheckForClinicUpdates(fileName);
