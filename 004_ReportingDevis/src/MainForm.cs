@@ -1074,8 +1074,8 @@ namespace ReportingDevis
       {
         if (gidControl.name != "comboModelChoice" && gidControl.name != "textModelName")
         {
-          DataRow dRow2 = dCritere.NewRow();
-          dRow2["Titre"] = gidControl.title;
+          DataRow dCritereRow = dCritere.NewRow();
+          dCritereRow["Titre"] = gidControl.title;
           sData = gidControl.searchvalue;
           if (gidControl.searchvalue.Length > 0)
           {
@@ -1153,8 +1153,8 @@ namespace ReportingDevis
                 break;
             }
           }
-          dRow2["Valeur"] = sData;
-          dCritere.Rows.Add(dRow2);
+          dCritereRow["Valeur"] = sData;
+          dCritere.Rows.Add(dCritereRow);
         }
       }
       DataTable exportTable = new DataTable();
@@ -1178,7 +1178,7 @@ namespace ReportingDevis
           }
         }
         int nCounter = 0;
-        foreach (DataRow dRow2 in _dataTable.Rows)
+        foreach (DataRow dataRow in _dataTable.Rows)
         {
           // Row 0 is the built total for non-synthese searches and is left out. Synthese rows all
           // go out, header rows included.
@@ -1188,7 +1188,7 @@ namespace ReportingDevis
             nStatus = 0;
             foreach (string str in aliasArray)
             {
-              exportTable.Rows[exportTable.Rows.Count - 1][nStatus] = dRow2[str];
+              exportTable.Rows[exportTable.Rows.Count - 1][nStatus] = dataRow[str];
               nStatus++;
             }
           }
@@ -1645,12 +1645,12 @@ namespace ReportingDevis
     {
       DataRow dRowOrg = _dataTable.Rows[0];
       dataGridView1.SuspendLayout();
-      int ntRow = _startRow;
+      int startRow = _startRow;
       // CopyToDataTable throws on an empty sequence, so a synthese with only its total row is read
       // from position 0.
       if (_searchType == 1 && _dataTable.Rows.Count == 1)
-        ntRow = 0;
-      DataTable table = _dataTable.AsEnumerable().Skip(ntRow).Take(100).CopyToDataTable();
+        startRow = 0;
+      DataTable table = _dataTable.AsEnumerable().Skip(startRow).Take(100).CopyToDataTable();
       DataRow dRow = table.NewRow();
       // Only the values are copied, since a DataRow belongs to one table and cannot be added to
       // another.
@@ -1723,11 +1723,11 @@ namespace ReportingDevis
       // total.
       if (e.Button == MouseButtons.Left && info.Type == DataGridViewHitTestType.RowHeader && info.RowIndex > 0)
       {
-        int hittedRowIndex = info.RowIndex;
+        int hitRowIndex = info.RowIndex;
         DataTable table = dataGridView1.DataSource as DataTable;
-        if (table != null && hittedRowIndex < table.Rows.Count)
+        if (table != null && hitRowIndex < table.Rows.Count)
         {
-          DataRow whichRow = table.Rows[hittedRowIndex];
+          DataRow whichRow = table.Rows[hitRowIndex];
           int numps = 0;
           // These columns must be in the query result. Convert.ToInt32 throws on a DBNull value.
           numps = Convert.ToInt32(whichRow["numps"]);
@@ -2161,14 +2161,14 @@ namespace ReportingDevis
     public void InitGraph()
     {
       // Init list of seriesNames etc...
-      bool needs = false;
+      bool hasToInitGraph = false;
       if (_searchType == 1 && _syntheseType != 5)
       {
-        GetSelectedStatusAndTypeDevis(ref needs);
+        GetSelectedStatusAndTypeDevis(ref hasToInitGraph);
         ChangeCheckPanelContents();
         if (_syntheseType == 4)
         {
-          InitTypeStausDevisGraph();
+          InitTypeStatusDevisGraph();
         }
         else
         {
@@ -2180,7 +2180,7 @@ namespace ReportingDevis
     /// <summary>
     /// One column series per selected status, each holding one zero per type label.
     /// </summary>
-    public void InitTypeStausDevisGraph()
+    public void InitTypeStatusDevisGraph()
     {
       graphChart.Series.Clear();
       graphChart.AxisX.Clear();
@@ -2296,8 +2296,7 @@ namespace ReportingDevis
             dSt.nbdevis.Add(0);
           }
         }
-        var stValue = dSt;
-        stValue.series = new ColumnSeries
+        dSt.series = new ColumnSeries
         {
           Title = dSt.title,
           Values = dSt.amount
@@ -2349,7 +2348,7 @@ namespace ReportingDevis
       if (GetSelectedStatusAndTypeDevis(ref clearedValues))
         ChangeCheckPanelContents();
       if (clearedValues)
-        InitTypeStausDevisGraph();
+        InitTypeStatusDevisGraph();
       // -1 reads the current choice from the amount radio.
       if (whichOne == -1)
       {
@@ -2371,7 +2370,7 @@ namespace ReportingDevis
       int whichType = 0;
       int nCount = 0;
       int nbDevis;
-      int nbDevis2 = 0;
+      int nRow = 0;
       double total;
       foreach (string title in _graphItems.seriesNames)
       {
@@ -2389,7 +2388,7 @@ namespace ReportingDevis
       foreach (DataRow dRow  in _dataTable.Rows)
       {
         // Row 0 is the Total row and is skipped.
-        if(nbDevis2 != 0)
+        if(nRow != 0)
         {
           whichStatus = Convert.ToInt32(dRow["status_nb"]);
           whichType = Convert.ToInt32(dRow["type_nb"]);
@@ -2401,7 +2400,7 @@ namespace ReportingDevis
           _lstDevisST[whichStatus].amount[whichType] = (int)total;
           _lstDevisST[whichStatus].nbdevis[whichType] = nbDevis;
         }
-        nbDevis2++;
+        nRow++;
       }
       for(int nPos = 0; nPos < graphChart.Series.Count; nPos++)
       {
@@ -2452,7 +2451,7 @@ namespace ReportingDevis
       int whichStatus;
       int nbDevis;
       double total, paid, solde;
-      int nbDevis2 = 0;
+      int nRow = 0;
       int nMax = _reportObject.TableInfo.typegraph == 0 ? 3 : 1;
       int iMax = _syntheseType == 1 ? _devisInfoObject.devisStatus.Count : _syntheseType == 2 ? _devisInfoObject.devisType.Count
         : _devisInfoObject.efStatus.Count;
@@ -2468,7 +2467,7 @@ namespace ReportingDevis
       }
       foreach (DataRow dRow in _dataTable.Rows)
       {
-        if (nbDevis2 != 0)
+        if (nRow != 0)
         {
           // indexnb is used directly as the position on the x axis.
           whichStatus = Convert.ToInt32(dRow["indexnb"]);
@@ -2485,7 +2484,7 @@ namespace ReportingDevis
           else
             _lstDevisST[0].amount[whichStatus] = nbDevis;
         }
-        nbDevis2++;
+        nRow++;
       }
       for(int nPos = 0; nPos < graphChart.Series.Count; nPos++)
       {
