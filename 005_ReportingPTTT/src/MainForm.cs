@@ -207,18 +207,17 @@ namespace ReportingPTTT
                 }
                 else
                 {
-                    // indexnb
-                    int two = 0;
+                    int nPos = 0;
                     // Global synthese returns four kinds of rows, marked by sort_order: 0 is the
                     // status header, 1 a status row, 2 the type header and 3 a type row. Each
                     // header gets the sums of its own group.
                     int index = 0;
-                    DataTable tOne = new DataTable();
-                    DataTable tTwo = new DataTable();
-                    tOne = _dataTable.Clone();
-                    tTwo = _dataTable.Clone();
+                    DataTable dtStatus = new DataTable();
+                    DataTable dtType = new DataTable();
+                    dtStatus = _dataTable.Clone();
+                    dtType = _dataTable.Clone();
                     // This splits the rows into the two groups, so each header is summed over its
-                    // own block only. The header rows are never copied into tOne or tTwo.
+                    // own block only. The header rows are never copied into dtStatus or dtType.
                     foreach (DataRow row in _dataTable.Rows)
                     {
                         int iOrder = Convert.ToInt32(row["sort_order"]);
@@ -229,47 +228,47 @@ namespace ReportingPTTT
                             // the type header is at index 5 and _lstindex becomes {0, 5, 0}. The
                             // query must yield exactly two header rows, because the array has
                             // three slots.
-                            _lstindex[two++] = index;
+                            _lstindex[nPos++] = index;
                         }
                         else
                         {
                             Object[] array1 = new Object[row.ItemArray.Length];
                             // The values are copied into a new array because a DataRow belongs to
-                            // one table and cannot be added to tOne or tTwo directly.
+                            // one table and cannot be added to dtStatus or dtType directly.
                             Array.ConstrainedCopy(row.ItemArray, 0, array1, 0, array1.Length);
                             if (iOrder == 1)
-                                tOne.Rows.Add(array1);
+                                dtStatus.Rows.Add(array1);
                             else if (iOrder == 3)
-                                tTwo.Rows.Add(array1);
+                                dtType.Rows.Add(array1);
                         }
                         ++index;
                     }
 
                     // Header rows are filled from the separate group tables, so the order of these
                     // assignments does not matter here, unlike the single-total branch above.
-                    _dataTable.Rows[_lstindex[0]]["nb_ptt"] = tOne.Compute("SUM(nb_ptt)", string.Empty);
-                    _dataTable.Rows[_lstindex[0]]["total_hourlybenefit"] = tOne.Compute("SUM(total_benefit)/(SUM(total_temps)/60.0)", string.Empty);
-                    _dataTable.Rows[_lstindex[0]]["total_temps"] = tOne.Compute("SUM(total_temps)", string.Empty);
-                    _dataTable.Rows[_lstindex[0]]["total_benefit"] = tOne.Compute("SUM(total)-(SUM(total_structure)+SUM(total_prothese)+SUM(total_annexe1)+SUM(total_annexe2))", string.Empty);
-                    _dataTable.Rows[_lstindex[0]]["total_structure"] = tOne.Compute("SUM(total_structure)", string.Empty);
-                    _dataTable.Rows[_lstindex[0]]["total_fraisspecific"] = tOne.Compute("SUM(total_prothese)+SUM(total_annexe1)+SUM(total_annexe2)", string.Empty);
-                    _dataTable.Rows[_lstindex[0]]["total"] = tOne.Compute("SUM(total)", string.Empty);
-                    _dataTable.Rows[_lstindex[0]]["total_prothese"] = tOne.Compute("SUM(total_prothese)", string.Empty);
-                    _dataTable.Rows[_lstindex[0]]["total_annexe1"] = tOne.Compute("SUM(total_annexe1)", string.Empty);
-                    _dataTable.Rows[_lstindex[0]]["total_annexe2"] = tOne.Compute("SUM(total_annexe2)", string.Empty);
-                    _dataTable.Rows[_lstindex[0]]["total_cost"] = tOne.Compute("SUM(total_cost)", string.Empty);
+                    _dataTable.Rows[_lstindex[0]]["nb_ptt"] = dtStatus.Compute("SUM(nb_ptt)", string.Empty);
+                    _dataTable.Rows[_lstindex[0]]["total_hourlybenefit"] = dtStatus.Compute("SUM(total_benefit)/(SUM(total_temps)/60.0)", string.Empty);
+                    _dataTable.Rows[_lstindex[0]]["total_temps"] = dtStatus.Compute("SUM(total_temps)", string.Empty);
+                    _dataTable.Rows[_lstindex[0]]["total_benefit"] = dtStatus.Compute("SUM(total)-(SUM(total_structure)+SUM(total_prothese)+SUM(total_annexe1)+SUM(total_annexe2))", string.Empty);
+                    _dataTable.Rows[_lstindex[0]]["total_structure"] = dtStatus.Compute("SUM(total_structure)", string.Empty);
+                    _dataTable.Rows[_lstindex[0]]["total_fraisspecific"] = dtStatus.Compute("SUM(total_prothese)+SUM(total_annexe1)+SUM(total_annexe2)", string.Empty);
+                    _dataTable.Rows[_lstindex[0]]["total"] = dtStatus.Compute("SUM(total)", string.Empty);
+                    _dataTable.Rows[_lstindex[0]]["total_prothese"] = dtStatus.Compute("SUM(total_prothese)", string.Empty);
+                    _dataTable.Rows[_lstindex[0]]["total_annexe1"] = dtStatus.Compute("SUM(total_annexe1)", string.Empty);
+                    _dataTable.Rows[_lstindex[0]]["total_annexe2"] = dtStatus.Compute("SUM(total_annexe2)", string.Empty);
+                    _dataTable.Rows[_lstindex[0]]["total_cost"] = dtStatus.Compute("SUM(total_cost)", string.Empty);
 
-                    _dataTable.Rows[_lstindex[1]]["nb_ptt"] = tTwo.Compute("SUM(nb_ptt)", string.Empty);
-                    _dataTable.Rows[_lstindex[1]]["total_hourlybenefit"] = tTwo.Compute("SUM(total_benefit)/(SUM(total_temps)/60.0)", string.Empty);
-                    _dataTable.Rows[_lstindex[1]]["total_temps"] = tTwo.Compute("SUM(total_temps)", string.Empty);
-                    _dataTable.Rows[_lstindex[1]]["total_benefit"] = tTwo.Compute("SUM(total)-(SUM(total_structure)+SUM(total_prothese)+SUM(total_annexe1)+SUM(total_annexe2))", string.Empty);
-                    _dataTable.Rows[_lstindex[1]]["total_structure"] = tTwo.Compute("SUM(total_structure)", string.Empty);
-                    _dataTable.Rows[_lstindex[1]]["total_fraisspecific"] = tTwo.Compute("SUM(total_prothese)+SUM(total_annexe1)+SUM(total_annexe2)", string.Empty);
-                    _dataTable.Rows[_lstindex[1]]["total"] = tTwo.Compute("SUM(total)", string.Empty);
-                    _dataTable.Rows[_lstindex[1]]["total_prothese"] = tTwo.Compute("SUM(total_prothese)", string.Empty);
-                    _dataTable.Rows[_lstindex[1]]["total_annexe1"] = tTwo.Compute("SUM(total_annexe1)", string.Empty);
-                    _dataTable.Rows[_lstindex[1]]["total_annexe2"] = tTwo.Compute("SUM(total_annexe2)", string.Empty);
-                    _dataTable.Rows[_lstindex[1]]["total_cost"] = tTwo.Compute("SUM(total_cost)", string.Empty);
+                    _dataTable.Rows[_lstindex[1]]["nb_ptt"] = dtType.Compute("SUM(nb_ptt)", string.Empty);
+                    _dataTable.Rows[_lstindex[1]]["total_hourlybenefit"] = dtType.Compute("SUM(total_benefit)/(SUM(total_temps)/60.0)", string.Empty);
+                    _dataTable.Rows[_lstindex[1]]["total_temps"] = dtType.Compute("SUM(total_temps)", string.Empty);
+                    _dataTable.Rows[_lstindex[1]]["total_benefit"] = dtType.Compute("SUM(total)-(SUM(total_structure)+SUM(total_prothese)+SUM(total_annexe1)+SUM(total_annexe2))", string.Empty);
+                    _dataTable.Rows[_lstindex[1]]["total_structure"] = dtType.Compute("SUM(total_structure)", string.Empty);
+                    _dataTable.Rows[_lstindex[1]]["total_fraisspecific"] = dtType.Compute("SUM(total_prothese)+SUM(total_annexe1)+SUM(total_annexe2)", string.Empty);
+                    _dataTable.Rows[_lstindex[1]]["total"] = dtType.Compute("SUM(total)", string.Empty);
+                    _dataTable.Rows[_lstindex[1]]["total_prothese"] = dtType.Compute("SUM(total_prothese)", string.Empty);
+                    _dataTable.Rows[_lstindex[1]]["total_annexe1"] = dtType.Compute("SUM(total_annexe1)", string.Empty);
+                    _dataTable.Rows[_lstindex[1]]["total_annexe2"] = dtType.Compute("SUM(total_annexe2)", string.Empty);
+                    _dataTable.Rows[_lstindex[1]]["total_cost"] = dtType.Compute("SUM(total_cost)", string.Empty);
                 }
 
                 double total, total_nbdevis, percent, moyen;
@@ -1026,7 +1025,7 @@ namespace ReportingPTTT
                 ChangeCheckPanelContents();
                 if (_syntheseType == 3)
                 {
-                    InitTypeStausDevisGraph();
+                    InitTypeStatusPTTGraph();
                     return;
                 }
 
@@ -1039,7 +1038,7 @@ namespace ReportingPTTT
         /// One column series per status, each given one zero per x label. LoadTypeStatusPTTGraph
         /// can then write values by position without resizing.
         /// </summary>
-        public void InitTypeStausDevisGraph()
+        public void InitTypeStatusPTTGraph()
         {
             graphChart.Series.Clear();
             graphChart.AxisX.Clear();
@@ -1200,7 +1199,7 @@ namespace ReportingPTTT
                 ChangeCheckPanelContents();
 
             if (hasToInitGraph)
-                InitTypeStausDevisGraph();
+                InitTypeStatusPTTGraph();
 
             if (whichOne == -1)
             {
@@ -1594,12 +1593,12 @@ namespace ReportingPTTT
             // btnDelete is off for the principal model.
             btnDelete.Enabled = !IsChosenModelPrincipal();
             ActiveControl = btnRefresh;
-            var srcChart = new LiveCharts.Wpf.DefaultLegend();
-            srcChart.BulletSize = 15;
-            srcChart.Foreground = Brushes.Black;
-            srcChart.Orientation = System.Windows.Controls.Orientation.Vertical;
-            srcChart.FontSize = 14;
-            graphChart.DefaultLegend = srcChart;
+            var legend = new LiveCharts.Wpf.DefaultLegend();
+            legend.BulletSize = 15;
+            legend.Foreground = Brushes.Black;
+            legend.Orientation = System.Windows.Controls.Orientation.Vertical;
+            legend.FontSize = 14;
+            graphChart.DefaultLegend = legend;
             graphChart.LegendLocation = LiveCharts.LegendLocation.Right;
             InitGraph();
         }
@@ -1812,15 +1811,15 @@ namespace ReportingPTTT
             // Save the display order of the columns
             int totalColumns = dataGridView1.Columns.Count;
 
-            if (_reportObject.columnOrder == null || _reportObject.columnOrder.Count != (int)totalColumns)
+            if (_reportObject.columnOrder == null || _reportObject.columnOrder.Count != totalColumns)
             {
                 if (_reportObject.columnOrder != null)
                     _reportObject.columnOrder.Clear();
 
-                _reportObject.columnOrder = Enumerable.Repeat<int>(0, (int)totalColumns).ToList();
+                _reportObject.columnOrder = Enumerable.Repeat<int>(0, totalColumns).ToList();
             }
 
-            for (int x = 0; x < (int)totalColumns; x++)
+            for (int x = 0; x < totalColumns; x++)
             {
                 DataGridViewColumn mcItem = dataGridView1.Columns[x];
                 _reportObject.columnOrder[mcItem.DisplayIndex] = x;
@@ -1837,11 +1836,11 @@ namespace ReportingPTTT
 
             // An order saved for a different number of columns is ignored, so the columns keep
             // their model order.
-            if (_reportObject.columnOrder.Count != (int)totalColumns)
+            if (_reportObject.columnOrder.Count != totalColumns)
                 return;
 
             int oldColumn;
-            for (int x = 0; x < (int)totalColumns; x++)
+            for (int x = 0; x < totalColumns; x++)
             {
                 oldColumn = _reportObject.columnOrder[x];
                 dataGridView1.Columns[oldColumn].DisplayIndex = x;
@@ -2001,15 +2000,15 @@ namespace ReportingPTTT
         {
             // These characters are refused in a model name because the name becomes a file name.
             // The first one found stops the save.
-            const string numbersAndAlphabets = "\\/|\":!*#%=?»«@§{}.;<>,";
-            const string tellUser = @" \  /  |  ""  :  !  *  #  %  =  ?  »  «  @  §  {  }  .  ;  <  >  ,";
+            const string excludedFileChars = "\\/|\":!*#%=?»«@§{}.;<>,";
+            const string usedFileChars = @" \  /  |  ""  :  !  *  #  %  =  ?  »  «  @  §  {  }  .  ;  <  >  ,";
 
-            foreach (var item in numbersAndAlphabets)
+            foreach (var item in excludedFileChars)
             {
                 if (input.Contains(item))
                 {
                     MessageBox.Show("Les caractères suivants ne sont pas autorisés dans le nom du modèle. Veuillez les supprimer pour pouvoir enregistrer le modèle. " +
-                                    $"\nCaractères :{tellUser}", "Avertissement", MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1, MessageBoxOptions.DefaultDesktopOnly);
+                                    $"\nCaractères :{usedFileChars}", "Avertissement", MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1, MessageBoxOptions.DefaultDesktopOnly);
                     return true;
                 }
             }
@@ -2909,7 +2908,7 @@ namespace ReportingPTTT
 
         private void ExportDatas()
         {
-            string with = "Inconnue";
+            string sTitle = "Inconnue";
             string condition = "";
             int index = 0;
 
@@ -2917,22 +2916,22 @@ namespace ReportingPTTT
             {
                 case 1: // OverView
                     if (_syntheseType == 1)
-                        with = "Synthèse - Statut du PTTT";
+                        sTitle = "Synthèse - Statut du PTTT";
                     else if (_syntheseType == 2)
-                        with = "Synthèse -Prédominance du PTTT";
+                        sTitle = "Synthèse -Prédominance du PTTT";
                     else if (_syntheseType == 3)
-                        with = "Synthèse - Statut et prédominance du PTTT";
+                        sTitle = "Synthèse - Statut et prédominance du PTTT";
                     else
-                        with = "Synthèse globale";
+                        sTitle = "Synthèse globale";
                     break;
                 case 2: // List
-                    with = "Liste des PTTT";
+                    sTitle = "Liste des PTTT";
                     break;
                 case 3: // Details
-                    with = "Détails des PTTT";
+                    sTitle = "Détails des PTTT";
                     break;
                 default:
-                    with = "Inconnue";
+                    sTitle = "Inconnue";
                     break;
             }
             var dataTable = new DataTable();
@@ -2941,7 +2940,7 @@ namespace ReportingPTTT
             dataTable.Columns.Add("Valeur");
             var dataRow = dataTable.NewRow();
 
-            dataRow["Titre"] = with;
+            dataRow["Titre"] = sTitle;
             dataRow["Valeur"] = " ";
             dataTable.Rows.Add(dataRow);
 
@@ -3039,11 +3038,11 @@ namespace ReportingPTTT
             {
                 // Columns are written in on-screen order, and hidden columns are skipped. lstIndex
                 // keeps the matching data column names in the same order.
-                for (int Col = 0; Col < (int)dataGridView1.Columns.Count; Col++)
+                for (int displayIndex = 0; displayIndex < dataGridView1.Columns.Count; displayIndex++)
                 {
                     for (int column = 0; column < dataGridView1.Columns.Count; column++)
                     {
-                        if (dataGridView1.Columns[column].DisplayIndex == Col &&
+                        if (dataGridView1.Columns[column].DisplayIndex == displayIndex &&
                             dataGridView1.Columns[column].Visible)
                         {
                             dataTableResult.Columns.Add(dataGridView1.Columns[column].HeaderText,
@@ -3090,7 +3089,7 @@ namespace ReportingPTTT
                 using (XLWorkbook wb = new XLWorkbook())
                 {
                     // Excel sheet names hold at most 31 characters.
-                    wb.Worksheets.Add(dataTableResult, with.Length > 31 ? with.Substring(0, 31) : with);
+                    wb.Worksheets.Add(dataTableResult, sTitle.Length > 31 ? sTitle.Substring(0, 31) : sTitle);
                     wb.Worksheets.Add(dataTable, "Critères de recherche");
                     wb.SaveAs(finalPath + ".xlsx");
                 }
@@ -3483,13 +3482,13 @@ namespace ReportingPTTT
         /// </summary>
         private string GetDate(string whichControl)
         {
-            string Date = "";
+            string foundDate = "";
 
             DateTimePicker dateCtl = mainTableLayoutPanel.Controls[whichControl] as DateTimePicker;
             if (dateCtl.Checked)
-                Date = dateCtl.Value.ToString("yyyyMMdd");
+                foundDate = dateCtl.Value.ToString("yyyyMMdd");
 
-            return Date;
+            return foundDate;
         }
     }
 }
