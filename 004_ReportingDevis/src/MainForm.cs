@@ -1482,12 +1482,9 @@ namespace ReportingDevis
           // For the global synthesis, header rows have order 0, 2 and 4; their totals come from rows of order 1, 3 and 5
           int nPos = 0;
           int nRowPos = 0;
-          DataTable dtStatus = new DataTable();
-          DataTable dtType = new DataTable();
-          DataTable dtEF = new DataTable();
-          dtStatus = _dataTable.Clone();
-          dtType = _dataTable.Clone();
-          dtEF = _dataTable.Clone();
+          DataTable dtStatus = _dataTable.Clone();
+          DataTable dtType = _dataTable.Clone();
+          DataTable dtEF = _dataTable.Clone();
           // Relies on the query's final order by sort_order, which puts each header row (0, 2, 4)
           // right before its group (1, 3, 5). nRowPos is the table position. With 4 statuses, 3
           // types and 2 agreement statuses, the headers land at 0, 5 and 9 in _lstindex.

@@ -212,10 +212,8 @@ namespace ReportingPTTT
                     // status header, 1 a status row, 2 the type header and 3 a type row. Each
                     // header gets the sums of its own group.
                     int index = 0;
-                    DataTable dtStatus = new DataTable();
-                    DataTable dtType = new DataTable();
-                    dtStatus = _dataTable.Clone();
-                    dtType = _dataTable.Clone();
+                    DataTable dtStatus = _dataTable.Clone();
+                    DataTable dtType = _dataTable.Clone();
                     // This splits the rows into the two groups, so each header is summed over its
                     // own block only. The header rows are never copied into dtStatus or dtType.
                     foreach (DataRow row in _dataTable.Rows)
